@@ -50,7 +50,7 @@ public class CombatVictory : System.Windows.Forms.Form
 		// The current track is stopped before the victory music starts, so that the two do not
 		// overlap.
 		this.worldmap.m_SoundEffects.StopPlayingMusic();
-		this.worldmap.m_SoundEffects.PlayMidiFile("Sound\\Music\\Music1\\Bayeux.mp3");
+		this.worldmap.m_SoundEffects.PlayMidiFile("Sound/Music/Music1/Bayeux.mp3");
 		
 		this.SetStyle(
 			ControlStyles.AllPaintingInWmPaint | 
@@ -64,7 +64,7 @@ public class CombatVictory : System.Windows.Forms.Form
 		FormBorderStyle = FormBorderStyle.FixedToolWindow;
 		TreasureArray = new ArrayList();
 		
-		ITEMS_WEAPONS_ARMOR = (Bitmap)Bitmap.FromFile(@"Bitmaps\m_ItemsWeaponsArmor.bmp");
+		ITEMS_WEAPONS_ARMOR = (Bitmap)Bitmap.FromFile(@"Bitmaps/m_ItemsWeaponsArmor.bmp");
 		CHARACTER_PORTRAIT = GlobalBitmaps.CHARACTER_PORTRAITS;
 		
 		// Every control is created here, so this must come before any code that touches labels or
@@ -76,9 +76,9 @@ public class CombatVictory : System.Windows.Forms.Form
 		// then they read "fd" and "gd", so this check must stay after that call. If food and gold
 		// are equal, the gold sound plays.
 		if (int.Parse(textBoxFood.Text) > int.Parse(textBoxGold.Text))
-			SoundEffects.PlayRandomWavFileFromDirectory(WorldMap.SndDevice, @"Sound\RecieveFood");
+			SoundEffects.PlayRandomWavFileFromDirectory(WorldMap.SndDevice, @"Sound/RecieveFood");
 		else
-			SoundEffects.PlayRandomWavFileFromDirectory(WorldMap.SndDevice, @"Sound\Gold");
+			SoundEffects.PlayRandomWavFileFromDirectory(WorldMap.SndDevice, @"Sound/Gold");
 		
 		// Each portrait is a 66x66 crop of the shared portrait sheet, taken at that character's
 		// own coordinates. The party in slot 0 must hold at least four characters, one per drop

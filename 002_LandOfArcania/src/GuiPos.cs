@@ -62,13 +62,13 @@ public class GuiPos
     public GuiPos()
     {
         //WINDOW DRAWS
-        this.WORLD_TILES = LOA.GlobalBitmaps.WORLD_TILES;
+        this.WORLD_TILES = GlobalBitmaps.WORLD_TILES;
         // Each pair of button images sits side by side on the sheet, the pressed variant 37 pixels
         // to the right for 36-wide buttons and 29 pixels for 28-wide ones.
         Rectangle rect = new Rectangle();
-        PixelFormat pf = LOA.GlobalBitmaps.g_pf;
+        PixelFormat pf = GlobalBitmaps.g_pf;
 
-        CHARACTER_STATS = LOA.GlobalBitmaps.CHARACTER_STATS;
+        CHARACTER_STATS = GlobalBitmaps.CHARACTER_STATS;
 
 
 

@@ -56,7 +56,7 @@ internal class PartyOfCharacters
             }
         }
 
-        SoundEffects.PlaySoundFromFile(WorldMap.SndDevice, "Sound\\QuestAccomplished.wav");
+        SoundEffects.PlaySoundFromFile(WorldMap.SndDevice, "Sound/QuestAccomplished.wav");
         Quest QuestCompleted = Globals.ReturnQuestFromInt(QuestNumber);
         this.m_QuestsCompleted.Add(QuestCompleted);
 

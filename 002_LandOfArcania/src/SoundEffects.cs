@@ -53,56 +53,56 @@ public class SoundEffects
         desc.LocateInSoftware = true;
         try
         {
-            di = new DirectoryInfo("Sound\\ArrowShoot");
+            di = new DirectoryInfo("Sound/ArrowShoot");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sARROWSHOOT.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\StepTrees");
+            di = new DirectoryInfo("Sound/StepTrees");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sStepTrees.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\StepGrass");
+            di = new DirectoryInfo("Sound/StepGrass");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sSTEPGRASS.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\StepRoad");
+            di = new DirectoryInfo("Sound/StepRoad");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sSTEPROAD.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\SwordSwingHit");
+            di = new DirectoryInfo("Sound/SwordSwingHit");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sSWORDSWINGHIT.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\SwordSwingMiss");
+            di = new DirectoryInfo("Sound/SwordSwingMiss");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sSWORDSWINGMISS.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\StepDesert");
+            di = new DirectoryInfo("Sound/StepDesert");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
                 sSTEPDESERT.Add(new Microsoft.DirectX.DirectSound.SecondaryBuffer(filesInDir[z].FullName, desc, device));
             }
 
-            di = new DirectoryInfo("Sound\\StepSwamp");
+            di = new DirectoryInfo("Sound/StepSwamp");
             filesInDir = di.GetFiles("*.wav");
             for (z = 0; z < filesInDir.GetLength(0); z++)
             {
@@ -185,7 +185,7 @@ public class SoundEffects
         desc.LocateInSoftware = true;
         try
         {
-            Microsoft.DirectX.DirectSound.SecondaryBuffer b = new Microsoft.DirectX.DirectSound.SecondaryBuffer(sDirectory + "\\" + filesInDir[SoundToPlay].ToString(), desc, device);
+            Microsoft.DirectX.DirectSound.SecondaryBuffer b = new Microsoft.DirectX.DirectSound.SecondaryBuffer(sDirectory + "/" + filesInDir[SoundToPlay].ToString(), desc, device);
             int VolumeSetting;
             VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
             b.Volume = VolumeSetting;
@@ -384,38 +384,38 @@ public class SoundEffects
             switch (Globals.rng.Next(9))
             {
                 case 0:
-                    PlayMidiFile(@"Sound\Music\Music2\combat (thiefy).mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat (thiefy).mp3");
                     break;
                 case 1:
-                    PlayMidiFile(@"Sound\Music\Music2\combat (trumpet).mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat (trumpet).mp3");
                     break;
                 case 2:
-                    PlayMidiFile(@"Sound\Music\Music2\combat vers. 4.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat vers. 4.mp3");
                     break;
                 case 3:
-                    PlayMidiFile(@"Sound\Music\Music2\combat_0.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat_0.mp3");
                     break;
                 case 4:
-                    PlayMidiFile(@"Sound\Music\Music2\combat_2.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat_2.mp3");
                     break;
                 case 5:
-                    PlayMidiFile(@"Sound\Music\Music2\graveyard_0.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/graveyard_0.mp3");
                     break;
                 case 6:
-                    PlayMidiFile(@"Sound\Music\Music2\combat_latin_0.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat_latin_0.mp3");
                     break;
                 case 7:
-                    PlayMidiFile(@"Sound\Music\Music2\combat_trumpet.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/combat_trumpet.mp3");
                     break;
                 case 8:
-                    PlayMidiFile(@"Sound\Music\Music2\nes.mp3");
+                    PlayMidiFile(@"Sound/Music/Music2/nes.mp3");
                     break;
             }
 
         }
         else
         {
-            PlayMidiFile(@"Sound\Music\Music1\Columbus.mp3");
+            PlayMidiFile(@"Sound/Music/Music1/Columbus.mp3");
         }
     }
     /// <summary>

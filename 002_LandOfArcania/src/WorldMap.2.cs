@@ -45,7 +45,7 @@ public partial class WorldMap : Form
             }
             else
             {
-               var NPCWindow = new NPCInteraction(currentNPC);
+               var NPCWindow = new SolraTec.NPCInteraction(currentNPC);
                NPCWindow.ShowDialog();
                GoldLabel.Text = ((PartyOfCharacters) Globals.g_CharacterParty[0]).p_PartyGold.ToString();
                FoodLabel.Text = ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood.ToString();

@@ -185,7 +185,7 @@ public partial class WorldMap : Form {
             return;
         }
 
-        this.m_LastMonsterPartyFought = MonsterPartyToFight.p_MonsterPartyName;  //4.5*** restore monster party to survive module
+        m_LastMonsterPartyFought = MonsterPartyToFight.p_MonsterPartyName;  //4.5*** restore monster party to survive module
 
         InitializeGame.Log( "Combat has been initialized\n" );
 
@@ -221,7 +221,7 @@ public partial class WorldMap : Form {
         // that a real monster combat will be after.. This is the same for cabin hotspot
         m_SoundEffects.PlayCombatMusic(m_IsMonsterPartyScout);
 
-        this.m_AreYouInCombat = true;
+        m_AreYouInCombat = true;
         this.WorldMapMainMenuButton.Hide();
         m_MonsterPartyToFight = MonsterPartyToFight;
 

@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
-using Microsoft.DirectX.Direct3DX;
 using LOA;
 
-namespace LOA
-{
   public partial class WorldMap : System.Windows.Forms.Form
     {
     /// <summary>
@@ -1986,4 +1983,3 @@ namespace LOA
         }
       }
 	}
-}

@@ -82,7 +82,7 @@ namespace LandOfArcania
 				buttonCastSpell.Enabled = false;
 				// With no spells, the cast button stays disabled and shows the disabled image. The
 				// rest of the setup is skipped.
-				buttonCastSpell.Image = Image.FromFile("Bitmaps\\m_CastSpell_Disable.bmp");
+				buttonCastSpell.Image = Image.FromFile("Bitmaps/m_CastSpell_Disable.bmp");
 			}
 			else
 			{

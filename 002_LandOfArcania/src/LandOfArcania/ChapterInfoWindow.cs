@@ -49,12 +49,12 @@ namespace LandOfArcania
 			// Closing can stop it. It is also shown in the taskbar, since no game window owns it.
 			if ( worldMap == null )
 			{
-				m_Audio = SoundEffects.PlayMidiFile ( m_Audio, WorldMap.SndDevice,"Sound\\Music\\Music1\\I'll Be Bach.mp3" );
+				m_Audio = SoundEffects.PlayMidiFile ( m_Audio, WorldMap.SndDevice,"Sound/Music/Music1/I'll Be Bach.mp3" );
 				this.ShowInTaskbar = true;
 			}
 			else
 			{
-				this.worldMap.m_SoundEffects.PlayMidiFile ( "Sound\\Music\\Music1\\I'll Be Bach.mp3" );
+				this.worldMap.m_SoundEffects.PlayMidiFile ( "Sound/Music/Music1/I'll Be Bach.mp3" );
 				this.ShowInTaskbar = false;
 			}
 
@@ -76,7 +76,7 @@ namespace LandOfArcania
 			
 			
 			buttonNext.Enabled = false;
-			buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton_Disabled.bmp",true);	
+			buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton_Disabled.bmp",true);	
 			
 			m_Timer.Start();	
 		
@@ -188,11 +188,11 @@ namespace LandOfArcania
 			if ( m_NumberOfPages == 1 )
 			{
 				buttonBack.Enabled = false;
-				buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps\m_BackButton_Disabled.bmp",true);					
+				buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps/m_BackButton_Disabled.bmp",true);					
 				buttonFinish.Enabled = true;
-				buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps\m_finish.bmp",true);
+				buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps/m_finish.bmp",true);
 				buttonNext.Enabled = false;				
-				buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton_Disabled.bmp",true);	                                                
+				buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton_Disabled.bmp",true);	                                                
 				
 			}
 			else
@@ -201,31 +201,31 @@ namespace LandOfArcania
 				if ( m_PageNumber == 0 )			
 				{		
 					buttonBack.Enabled = false;				
-					buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps\m_BackButton_Disabled.bmp",true);					
+					buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps/m_BackButton_Disabled.bmp",true);					
 					buttonFinish.Enabled = false;
-					buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps\m_finish_disabled.bmp",true);
+					buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps/m_finish_disabled.bmp",true);
 					buttonNext.Enabled = true;				
-					buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton.bmp",true);	
+					buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton.bmp",true);	
 				}
 				else
 				{
 					if ( m_PageNumber == m_NumberOfPages-1 )
 					{
 						buttonBack.Enabled = true;				
-						buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps\m_BackButton.bmp",true);					
+						buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps/m_BackButton.bmp",true);					
 						buttonFinish.Enabled = true;
-						buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps\m_finish.bmp",true);
+						buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps/m_finish.bmp",true);
 						buttonNext.Enabled = false;				
-						buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton_Disabled.bmp",true);
+						buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton_Disabled.bmp",true);
 					}
 					else
 					{
 						buttonBack.Enabled = true;				
-						buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps\m_BackButton.bmp",true);					
+						buttonBack.BackgroundImage = Image.FromFile(@"Bitmaps/m_BackButton.bmp",true);					
 						buttonFinish.Enabled = false;
-						buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps\m_finish_disabled.bmp",true);
+						buttonFinish.BackgroundImage = Image.FromFile(@"Bitmaps/m_finish_disabled.bmp",true);
 						buttonNext.Enabled = true;				
-						buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton.bmp",true);	
+						buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton.bmp",true);	
 					}
 			
 				}
@@ -244,7 +244,7 @@ namespace LandOfArcania
 			// until that tick.
 			m_PageNumber++;
 			buttonNext.Enabled = false;
-			buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps\m_NextButton_Disabled.bmp",true);	
+			buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton_Disabled.bmp",true);	
 			labelChapterText.Text =((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageText;
 			panelChapterPanel.BackgroundImage=(Image)((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageImage;
 			m_Timer.Start();

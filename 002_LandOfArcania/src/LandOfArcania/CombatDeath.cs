@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
-using IndoorsRenderer;
-using OutdoorsEditor;
 
 namespace LandOfArcania
 {
@@ -22,7 +20,7 @@ namespace LandOfArcania
 
             InitializeComponent();
 
-			pictureBox1.Image = Image.FromFile("Bitmaps\\m_CombatOver.bmp");
+			pictureBox1.Image = Image.FromFile("Bitmaps/m_CombatOver.bmp");
 			textBoxDeath.Text = "Your party's quest has come to a violent end." +
 				Environment.NewLine + "Your heroic deeds will be sung for generations to come.";
         }

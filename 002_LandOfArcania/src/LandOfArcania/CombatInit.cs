@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
-using IndoorsRenderer;
-using OutdoorsEditor;
 using System.Collections;
 
 namespace LandOfArcania
@@ -145,7 +143,7 @@ namespace LandOfArcania
                     // Cuts a 50x50 sprite at the monster's start point from the shared sheet; the
                     // rectangle must lie inside the sheet or Clone throws.
                     Rectangle rect = new Rectangle(temp.m_AnimationStartPoint, new Size(50,50));
-                    Bitmap btemp = (Bitmap)Bitmap.FromFile("Bitmaps\\m_Animation.bmp");
+                    Bitmap btemp = (Bitmap)Bitmap.FromFile("Bitmaps/m_Animation.bmp");
                     Bitmap bitmap = btemp.Clone(rect, GlobalBitmaps.g_pf);
                     
                     // Pixel (1,1) is taken as the background colour, and every pixel of that

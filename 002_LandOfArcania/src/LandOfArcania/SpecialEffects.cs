@@ -41,7 +41,7 @@ namespace LandOfArcania
 
         public SpecialEffects(Device device)
         {
-            particleTexture = TextureLoader.FromFile(device, @"Bitmaps\particle.bmp", 0, 0, 0, 0, Format.A8B8G8R8, Pool.Managed, Filter.None, Filter.None, Color.FromArgb(0, 255, 0).ToArgb());
+            particleTexture = TextureLoader.FromFile(device, @"Bitmaps/particle.bmp", 0, 0, 0, 0, Format.A8B8G8R8, Pool.Managed, Filter.None, Filter.None, Color.FromArgb(0, 255, 0).ToArgb());
             device.DeviceLost += new EventHandler(OnDeviceLost);
             device.DeviceReset += new EventHandler(OnDeviceReset);
 

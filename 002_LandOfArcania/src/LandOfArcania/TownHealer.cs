@@ -16,7 +16,7 @@ namespace LandOfArcania
 		/// A relative path, resolved against the process's working directory. The timer tick cuts
 		/// 66x66 effect frames from this sheet.
 		/// </summary>
-		private Bitmap bitmap = (Bitmap)Image.FromFile("Bitmaps\\m_PortraitEffects.bmp");
+		private Bitmap bitmap = (Bitmap)Image.FromFile("Bitmaps/m_PortraitEffects.bmp");
 
 
 		private MagicSpell m_spell = null;

@@ -49,7 +49,7 @@ namespace LandOfArcania
 			// Transaction_Closing.
 			Globals.AreYouInTransaction = true;
 			worldmap = worldMap;
-			worldmap.m_SoundEffects.PlayMidiFile("Sound\\Music\\Music2\\Merchant.mp3");
+			worldmap.m_SoundEffects.PlayMidiFile("Sound/Music/Music2/Merchant.mp3");
 
 			m_Merchant = aMerchant;
 

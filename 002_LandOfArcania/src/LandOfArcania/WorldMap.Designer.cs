@@ -1,4 +1,3 @@
-namespace LandOfArcania {
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -686,4 +685,3 @@ namespace LandOfArcania {
 
         #endregion
     }
-}

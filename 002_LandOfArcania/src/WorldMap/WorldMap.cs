@@ -6,8 +6,6 @@ using LandOfArcania;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
-namespace WorldMap 
-{	
 	public partial class WorldMap : System.Windows.Forms.Form
 	{
 		private void AttackCharater(BaseCharacter Target, bool InRenderFunction)
@@ -128,7 +126,7 @@ namespace WorldMap
 					DmgText = "***" + ((int)RecievedDamage).ToString() + "***";
 					DmgTextColor = Color.Red;
 
-					SoundEffects.PlaySoundFromFile(SndDevice, "Sound\\CatastrophicHit.wav");
+					SoundEffects.PlaySoundFromFile(SndDevice, "Sound/CatastrophicHit.wav");
 					
 					if(Target.p_CurrentHitPoints <=0)
 					{
@@ -500,7 +498,7 @@ namespace WorldMap
 
 			// List[0] requires at least one living player character. The sort order comes from
 			// CharacterDistance's own comparison.
-			ctr = ((CharacterDistance)(List[0])).m_Counter;
+			ctr = (int)((CharacterDistance)(List[0])).m_Counter;
 
 			ClosestPtFromCharacterToTarget.X = ((BaseCharacter)(m_AllCombatants[ctr])).p_FightingPosX;
 			ClosestPtFromCharacterToTarget.Y = ((BaseCharacter)(m_AllCombatants[ctr])).p_FightingPosY;
@@ -936,4 +934,3 @@ namespace WorldMap
 			}
 		}//end update buttons
 	}
-}
