@@ -45,6 +45,16 @@ class BaseCharacter
 
 	public char m_MissileTargetID;
 
+	/// <summary>
+	/// The values AttackAction returns.
+	/// </summary>
+	public enum HIT_RESULT
+	{
+		HIT_MISS = -1,
+		HIT_DAMAGE = 0,
+		HIT_CATACLYSMIC = 1
+	}
+
 
 public int p_FightingPosX
 	{

@@ -12,6 +12,11 @@ class CabinAndHotSpot
 	public string m_Description;
 	public int m_TYPE;
 	public bool m_IsCompleted;
+	// The fight this place holds ("" for none), whether it is an ambush, and the quest the win
+	// completes (-1 for none).
+	public string m_MonsterPartyName;
+	public bool m_IsAmbush;
+	public int m_QuestNumber;
 
 	public static bool g_CabinHotSpotCombat;
 	public static string g_CabinHotSpotMonsterName;
@@ -26,6 +31,9 @@ class CabinAndHotSpot
 		this.m_TYPE = 0;
 		this.m_LocOnWorldMap = new System.Drawing.Point();
 		this.m_IsCompleted = false;
+		this.m_MonsterPartyName = "";
+		this.m_IsAmbush = false;
+		this.m_QuestNumber = -1;
 		}
 
 	public CabinAndHotSpot Clone()
@@ -36,7 +44,39 @@ class CabinAndHotSpot
 		ReturnValue.m_TYPE = this.m_TYPE;
 		ReturnValue.m_LocOnWorldMap = this.m_LocOnWorldMap;
 		ReturnValue.m_IsCompleted = this.m_IsCompleted;
+		ReturnValue.m_MonsterPartyName = this.m_MonsterPartyName;
+		ReturnValue.m_IsAmbush = this.m_IsAmbush;
+		ReturnValue.m_QuestNumber = this.m_QuestNumber;
 		return ReturnValue;
+		}
+
+	/// <summary>
+	/// The party bumped into this place. A WAGON (drawn as a town) is the tunnel: returns 1 and
+	/// the caller enters Krovia. Otherwise returns 0 and the party steps on (g_StepOnCabin); the
+	/// first visit shows the description, marks the place completed and, if its monster party
+	/// still lives, sets up that fight, after which the party steps on once the loot is taken.
+	/// </summary>
+	public int ExecuteCabinOrHotSpot(int ID)
+		{
+		// The caller reads g_CabinHotSpotCombat as this bump's outcome, so start from none.
+		DeInitCabinHotSpotCombat();
+
+		if(m_TYPE == WAGON)
+			return 1;
+
+		if(!m_IsCompleted)
+			{
+			LandOfArcania.PopUp popUp = new LandOfArcania.PopUp(m_Description, "Discovery", false);
+			popUp.ShowDialog();
+			m_IsCompleted = true;
+			((PartyOfCharacters)Globals.g_CharacterParty[0]).m_CabinsAndHotSpotsCompleted.Add(m_ID);
+
+			if(m_MonsterPartyName != "" && !Globals.ReturnMonsterPartyToFightFromName(m_MonsterPartyName).p_IsDead)
+				InitCabinHotSpotCombat(m_MonsterPartyName, m_IsAmbush, m_QuestNumber);
+			}
+
+		g_StepOnCabin = true;
+		return 0;
 		}
 
 	/// <summary>

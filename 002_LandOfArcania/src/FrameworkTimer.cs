@@ -3,7 +3,7 @@ using System.Diagnostics;
 /// <summary>
 /// One clock shared by every caller.
 /// </summary>
-class FrameworkTimer
+static class FrameworkTimer
 {
 	static Stopwatch m_Watch = Stopwatch.StartNew();
 	static long m_LastTicks;

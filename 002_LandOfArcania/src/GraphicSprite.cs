@@ -32,6 +32,22 @@ class GraphicSprite
 	public float clockWiseRotation;
     public Texture m_SpriteTexture;
     Rectangle m_TextureSize;
+
+	public GraphicSprite(Microsoft.DirectX.Direct3D.Device device, Bitmap image)
+	{
+		ChangeSpriteImage(device, image);
+	}
+
+	/// <summary>
+	/// Replaces the texture; the UV divisors come from the texture made, not the bitmap.
+	/// </summary>
+	public void ChangeSpriteImage(Microsoft.DirectX.Direct3D.Device device, Bitmap image)
+	{
+		dev = device;
+		m_SpriteTexture = new Texture(device, image, Usage.None, Pool.Managed);
+		SurfaceDescription desc = m_SpriteTexture.GetLevelDescription(0);
+		m_TextureSize = new Rectangle(0, 0, desc.Width, desc.Height);
+	}
     
 	public void Draw(Sprite sprite, Rectangle sourceRect, Vector3 locationOnScreen)
 	{

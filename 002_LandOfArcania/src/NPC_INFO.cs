@@ -4,6 +4,19 @@ using System.Drawing;
 public class NPC_INFO
 {
     /// <summary>
+    /// Indexes into a keyword record [keyword, response1, response2, (int)quest, (bool)last]:
+    /// the first three from the start, QUEST and LAST_RESPONSE counted back from the record's end.
+    /// </summary>
+    public enum QARec
+    {
+        KEYWORD = 0,
+        RESPONSE1 = 1,
+        RESPONSE2 = 2,
+        QUEST = 2,
+        LAST_RESPONSE = 1
+    }
+
+    /// <summary>
     /// Placeholder text marks fields that were never filled in. The lists start empty rather than
     /// null, so callers can iterate them directly.
     /// </summary>

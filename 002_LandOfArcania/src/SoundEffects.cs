@@ -185,7 +185,7 @@ public class SoundEffects
         desc.LocateInSoftware = true;
         try
         {
-            Microsoft.DirectX.DirectSound.SecondaryBuffer b = new Microsoft.DirectX.DirectSound.SecondaryBuffer(sDirectory + "/" + filesInDir[SoundToPlay].ToString(), desc, device);
+            Microsoft.DirectX.DirectSound.SecondaryBuffer b = new Microsoft.DirectX.DirectSound.SecondaryBuffer(sDirectory + "/" + filesInDir[SoundToPlay].Name, desc, device);
             int VolumeSetting;
             VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
             b.Volume = VolumeSetting;

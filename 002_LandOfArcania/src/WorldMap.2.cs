@@ -157,6 +157,7 @@ public partial class WorldMap : Form
             // The quest marker is reset on both victory paths, so a value from this fight cannot
             // complete a quest after a later fight.
             CabinAndHotSpot.g_QuestNumberCompletedAfterCombat = -1;
+            CabinAndHotSpot.DeInitCabinHotSpotCombat();
             m_IsMonsterMoving = false;
 
             CombatMagicButton.Hide();

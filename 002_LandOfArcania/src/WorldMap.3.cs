@@ -313,8 +313,8 @@ public partial class WorldMap : Form
             {
                 LandOfArcania.Camp campWindow = new LandOfArcania.Camp(this);
                 DialogResult result = campWindow.ShowDialog();
-                // Yes means the camp was interrupted. The random camp party fights as a scout.
-                if (result == DialogResult.Yes)
+                // No means the camp was interrupted. The random camp party fights as a scout.
+                if (result == DialogResult.No)
                 {
                     Globals.g_RandomMonsterPartyFromCamp.m_IsScout = true;
                     InitCombat(Globals.g_RandomMonsterPartyFromCamp, true);

@@ -309,6 +309,7 @@ public partial class WorldMap : Form {
     private void DeInitCombat() {
 
         m_IsMonsterMoving = false;
+        m_AreYouInCombat = false;
 
         m_RoundNumber = 0;
         m_CombatTimer.Stop();

@@ -1531,7 +1531,7 @@ using LOA;
 
       #region --Draw Spells And Missiles--
       // A portrait spell is not animated here. It is drawn over the portraits further down.
-      if (m_IsMissleFired || (m_IsSpellCast && !m_IsSpellCastPortrait)) //Missle or Spell was cast must animate.
+      if (m_IsMissleFired || (m_IsSpellCast && !m_IsSpellCastPortrait && !m_IsPartyPortraitSpell)) //Missle or Spell was cast must animate.
         {
         if (m_IsMissleFired) //Missles have image that follows
           {

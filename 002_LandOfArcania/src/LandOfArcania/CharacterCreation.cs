@@ -88,6 +88,36 @@ namespace LandOfArcania
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
+		public CharacterCreation()
+		{
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.CharacterCreation_Closing);
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+
+			format = GlobalBitmaps.g_pf;
+			CHARACTER_STATS = GlobalBitmaps.CHARACTER_STATS;
+			CHARACTER_PORTRAITS = GlobalBitmaps.CHARACTER_PORTRAITS;
+			// Greyed arrow tiles for the disabled Up/Down buttons, 16x16 like the buttons, from a
+			// part of WORLD_TILES no other cut uses.
+			rectUpArrow = new Rectangle(400, 160, 16, 16);
+			rectDownArrow = new Rectangle(400, 177, 16, 16);
+
+			// Every stat starts at 10 (range 3..18) with 10 points to share out.
+			m_str = 10;
+			m_dex = 10;
+			m_intel = 10;
+			m_end = 10;
+			m_NumberOfRemainingPoints = 10;
+			textBoxNumberOfPointsRemaining.Text = m_NumberOfRemainingPoints.ToString();
+			UpdatePicturesAndText();
+
+			// Portrait 0, the male human, cut as buttonPortraitLeft_Click does.
+			m_PortraitNumber = 0;
+			pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(new Rectangle(67,0,66,66), format);
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

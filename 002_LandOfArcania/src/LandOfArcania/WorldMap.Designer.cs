@@ -7,6 +7,7 @@
     using Microsoft.DirectX;
     using Microsoft.DirectX.Direct3D;
     using Microsoft.DirectX.DirectSound;
+    using LandOfArcania;
 
     public partial class WorldMap : Form{
 
@@ -131,6 +132,511 @@
         LOA.LOA m_loa = null;
 
         #region Add Controls
+
+        public WorldMap() {
+            worldMap = this;
+            // Render paints the whole client area itself.
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.Opaque, true);
+
+            //
+            // Required for Windows Form Designer support
+            //
+            InitializeComponent();
+
+            m_PortraitSpellTimer = new Timer();
+            m_PortraitSpellTimer.Interval = 100;
+            m_PortraitSpellTimer.Tick += new EventHandler(m_PortraitSpellTimer_Tick);
+
+            m_loa = new LOA.LOA();
+            vecsOutline = new Vector2[5];
+            vecsHealth = new Vector2[2];
+            vecsBoundaryX = new Vector2[2];
+            vecsBoundaryY = new Vector2[2];
+
+            // InitializeGraphics has put the reason in GAME_ERROR; InitializeGame.Main shows it.
+            if (!InitializeGraphics()) {
+                Globals.GAME_STATE = -1;
+                return;
+            }
+
+            m_GuiPos = new GuiPos();
+            // Where Render draws the four portraits.
+            GuiPos.CHARACTER01_PORTRAIT_POINT = new Point(722, 108);
+            GuiPos.CHARACTER02_PORTRAIT_POINT = new Point(722, 204);
+            GuiPos.CHARACTER03_PORTRAIT_POINT = new Point(722, 300);
+            GuiPos.CHARACTER04_PORTRAIT_POINT = new Point(722, 396);
+
+            // The inventory and cast spell images are set by UpdatePlayerCharacterGuiControls.
+            WorldMapMainMenuButton.BackgroundImage = m_GuiPos.WORLDMAP_MAINMENU;
+            CampButton.BackgroundImage = m_GuiPos.WORLDMAP_CAMPBUTTON;
+            if (Globals.x1blnmk) {
+                EnterCodeButton.BackgroundImage = m_GuiPos.LOCK_ENTERCODEBUTTON;
+            } else {
+                EnterCodeButton.BackgroundImage = m_GuiPos.UNLOCK_ENTERCODEBUTTON;
+            }
+            CharacterPosButton01.Image = m_GuiPos.CHARACTER_ORDER;
+            CharacterPosButton02.Image = m_GuiPos.CHARACTER_ORDER;
+            CharacterPosButton03.Image = m_GuiPos.CHARACTER_ORDER;
+            CharacterPosButton04.Image = m_GuiPos.CHARACTER_ORDER;
+            CombatMeleeButton.BackgroundImage = m_GuiPos.COMBAT_MELEE_U;
+            CombatMissileButton.BackgroundImage = m_GuiPos.COMBAT_MISSILE_U;
+            CombatMagicButton.BackgroundImage = m_GuiPos.COMBAT_MAGIC_U;
+            CombatInventoryButton.BackgroundImage = m_GuiPos.COMBAT_INV_U;
+
+            TimeLabel.Text = ArcaniaTime.ReturnDateTimeFormat(((PartyOfCharacters)Globals.g_CharacterParty[0]).m_TimeMinutes);
+            UpdatePlayerCharacterGuiControls();
+
+            PopulateMonsterPartiesToView();
+            m_SoundEffects.PlayMidiFile(Globals.ReturnWorldMapArea(((PartyOfCharacters)Globals.g_CharacterParty[0]).m_PartyPosition).m_MidiFileName);
+        }
+
+        private void InitializeComponent() {
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WorldMap));
+            this.toolTip = new System.Windows.Forms.ToolTip();
+            this.CharacterName01 = new System.Windows.Forms.Label();
+            this.CharacterName02 = new System.Windows.Forms.Label();
+            this.CharacterName03 = new System.Windows.Forms.Label();
+            this.CharacterName04 = new System.Windows.Forms.Label();
+            this.HealthProgressBar01 = new SmoothProgressBar.SmoothProgressBar();
+            this.HealthProgressBar02 = new SmoothProgressBar.SmoothProgressBar();
+            this.HealthProgressBar03 = new SmoothProgressBar.SmoothProgressBar();
+            this.HealthProgressBar04 = new SmoothProgressBar.SmoothProgressBar();
+            this.MagicProgressBar01 = new SmoothProgressBar.SmoothProgressBar();
+            this.MagicProgressBar02 = new SmoothProgressBar.SmoothProgressBar();
+            this.MagicProgressBar03 = new SmoothProgressBar.SmoothProgressBar();
+            this.MagicProgressBar04 = new SmoothProgressBar.SmoothProgressBar();
+            this.InventoryButton01 = new UnSelectableButton();
+            this.InventoryButton02 = new UnSelectableButton();
+            this.InventoryButton03 = new UnSelectableButton();
+            this.InventoryButton04 = new UnSelectableButton();
+            this.CharacterPosButton01 = new UnSelectableButton();
+            this.CharacterPosButton02 = new UnSelectableButton();
+            this.CharacterPosButton03 = new UnSelectableButton();
+            this.CharacterPosButton04 = new UnSelectableButton();
+            this.CharacterCastSpell01 = new UnSelectableButton();
+            this.CharacterCastSpell02 = new UnSelectableButton();
+            this.CharacterCastSpell03 = new UnSelectableButton();
+            this.CharacterCastSpell04 = new UnSelectableButton();
+            this.CombatMeleeButton = new UnSelectableButton();
+            this.CombatMissileButton = new UnSelectableButton();
+            this.CombatMagicButton = new UnSelectableButton();
+            this.CombatInventoryButton = new UnSelectableButton();
+            this.WorldMapMainMenuButton = new UnSelectableButton();
+            this.CampButton = new UnSelectableButton();
+            this.EnterCodeButton = new UnSelectableButton();
+            this.GoldLabel = new System.Windows.Forms.Label();
+            this.FoodLabel = new System.Windows.Forms.Label();
+            this.TimeLabel = new System.Windows.Forms.Label();
+            this.m_WorldMapMidiTimer = new System.Windows.Forms.Timer();
+            this.SuspendLayout();
+            // 
+            // CharacterName01
+            // 
+            this.CharacterName01.BackColor = System.Drawing.Color.White;
+            this.CharacterName01.Location = new System.Drawing.Point(612, 88);
+            this.CharacterName01.Name = "CharacterName01";
+            this.CharacterName01.Size = new System.Drawing.Size(176, 16);
+            this.CharacterName01.TabIndex = 0;
+            this.CharacterName01.Text = "Name";
+            this.CharacterName01.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // HealthProgressBar01: the bars are disabled so they cannot take the focus (and with
+            // it the arrow keys) from the form; they paint all the same.
+            // 
+            this.HealthProgressBar01.Enabled = false;
+            this.HealthProgressBar01.Location = new System.Drawing.Point(614, 115);
+            this.HealthProgressBar01.Name = "HealthProgressBar01";
+            this.HealthProgressBar01.ProgressBarColor = System.Drawing.Color.Red;
+            this.HealthProgressBar01.Size = new System.Drawing.Size(65, 7);
+            this.HealthProgressBar01.TabIndex = 1;
+            // 
+            // MagicProgressBar01
+            // 
+            this.MagicProgressBar01.Enabled = false;
+            this.MagicProgressBar01.Location = new System.Drawing.Point(614, 128);
+            this.MagicProgressBar01.Name = "MagicProgressBar01";
+            this.MagicProgressBar01.ProgressBarColor = System.Drawing.Color.Blue;
+            this.MagicProgressBar01.Size = new System.Drawing.Size(65, 7);
+            this.MagicProgressBar01.TabIndex = 2;
+            // 
+            // InventoryButton01
+            // 
+            this.InventoryButton01.Location = new System.Drawing.Point(612, 146);
+            this.InventoryButton01.Name = "InventoryButton01";
+            this.InventoryButton01.Size = new System.Drawing.Size(36, 28);
+            this.InventoryButton01.TabIndex = 3;
+            this.toolTip.SetToolTip(this.InventoryButton01, "Character sheet and inventory");
+            this.InventoryButton01.Click += new System.EventHandler(this.InventoryButton01Click);
+            this.InventoryButton01.MouseDown += new System.Windows.Forms.MouseEventHandler(this.InventoryButton01_MouseDown);
+            this.InventoryButton01.MouseUp += new System.Windows.Forms.MouseEventHandler(this.InventoryButton01_MouseUp);
+            // 
+            // CharacterPosButton01
+            // 
+            this.CharacterPosButton01.Location = new System.Drawing.Point(648, 146);
+            this.CharacterPosButton01.Name = "CharacterPosButton01";
+            this.CharacterPosButton01.Size = new System.Drawing.Size(36, 28);
+            this.CharacterPosButton01.TabIndex = 4;
+            this.toolTip.SetToolTip(this.CharacterPosButton01, "Combat positions (P)");
+            this.CharacterPosButton01.Click += new System.EventHandler(this.CharacterPosButton_Click);
+            this.CharacterPosButton01.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton01_MouseDown);
+            this.CharacterPosButton01.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton01_MouseUp);
+            // 
+            // CharacterCastSpell01
+            // 
+            this.CharacterCastSpell01.Location = new System.Drawing.Point(684, 146);
+            this.CharacterCastSpell01.Name = "CharacterCastSpell01";
+            this.CharacterCastSpell01.Size = new System.Drawing.Size(36, 28);
+            this.CharacterCastSpell01.TabIndex = 5;
+            this.CharacterCastSpell01.Tag = "Magic1";
+            this.toolTip.SetToolTip(this.CharacterCastSpell01, "Cast a spell");
+            this.CharacterCastSpell01.Click += new System.EventHandler(this.CharacterCastSpell01_Click);
+            this.CharacterCastSpell01.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell01_MouseDown);
+            this.CharacterCastSpell01.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell01_MouseUp);
+            // 
+            // CharacterName02
+            // 
+            this.CharacterName02.BackColor = System.Drawing.Color.White;
+            this.CharacterName02.Location = new System.Drawing.Point(612, 184);
+            this.CharacterName02.Name = "CharacterName02";
+            this.CharacterName02.Size = new System.Drawing.Size(176, 16);
+            this.CharacterName02.TabIndex = 6;
+            this.CharacterName02.Text = "Name";
+            this.CharacterName02.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // HealthProgressBar02
+            // 
+            this.HealthProgressBar02.Enabled = false;
+            this.HealthProgressBar02.Location = new System.Drawing.Point(614, 211);
+            this.HealthProgressBar02.Name = "HealthProgressBar02";
+            this.HealthProgressBar02.ProgressBarColor = System.Drawing.Color.Red;
+            this.HealthProgressBar02.Size = new System.Drawing.Size(65, 7);
+            this.HealthProgressBar02.TabIndex = 7;
+            // 
+            // MagicProgressBar02
+            // 
+            this.MagicProgressBar02.Enabled = false;
+            this.MagicProgressBar02.Location = new System.Drawing.Point(614, 224);
+            this.MagicProgressBar02.Name = "MagicProgressBar02";
+            this.MagicProgressBar02.ProgressBarColor = System.Drawing.Color.Blue;
+            this.MagicProgressBar02.Size = new System.Drawing.Size(65, 7);
+            this.MagicProgressBar02.TabIndex = 8;
+            // 
+            // InventoryButton02
+            // 
+            this.InventoryButton02.Location = new System.Drawing.Point(612, 242);
+            this.InventoryButton02.Name = "InventoryButton02";
+            this.InventoryButton02.Size = new System.Drawing.Size(36, 28);
+            this.InventoryButton02.TabIndex = 9;
+            this.toolTip.SetToolTip(this.InventoryButton02, "Character sheet and inventory");
+            this.InventoryButton02.Click += new System.EventHandler(this.InventoryButton02Click);
+            this.InventoryButton02.MouseDown += new System.Windows.Forms.MouseEventHandler(this.InventoryButton02_MouseDown);
+            this.InventoryButton02.MouseUp += new System.Windows.Forms.MouseEventHandler(this.InventoryButton02_MouseUp);
+            // 
+            // CharacterPosButton02
+            // 
+            this.CharacterPosButton02.Location = new System.Drawing.Point(648, 242);
+            this.CharacterPosButton02.Name = "CharacterPosButton02";
+            this.CharacterPosButton02.Size = new System.Drawing.Size(36, 28);
+            this.CharacterPosButton02.TabIndex = 10;
+            this.toolTip.SetToolTip(this.CharacterPosButton02, "Combat positions (P)");
+            this.CharacterPosButton02.Click += new System.EventHandler(this.CharacterPosButton_Click);
+            this.CharacterPosButton02.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton02_MouseDown);
+            this.CharacterPosButton02.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton02_MouseUp);
+            // 
+            // CharacterCastSpell02
+            // 
+            this.CharacterCastSpell02.Location = new System.Drawing.Point(684, 242);
+            this.CharacterCastSpell02.Name = "CharacterCastSpell02";
+            this.CharacterCastSpell02.Size = new System.Drawing.Size(36, 28);
+            this.CharacterCastSpell02.TabIndex = 11;
+            this.CharacterCastSpell02.Tag = "Magic2";
+            this.toolTip.SetToolTip(this.CharacterCastSpell02, "Cast a spell");
+            this.CharacterCastSpell02.Click += new System.EventHandler(this.CharacterCastSpell01_Click);
+            this.CharacterCastSpell02.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell02_MouseDown);
+            this.CharacterCastSpell02.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell02_MouseUp);
+            // 
+            // CharacterName03
+            // 
+            this.CharacterName03.BackColor = System.Drawing.Color.White;
+            this.CharacterName03.Location = new System.Drawing.Point(612, 280);
+            this.CharacterName03.Name = "CharacterName03";
+            this.CharacterName03.Size = new System.Drawing.Size(176, 16);
+            this.CharacterName03.TabIndex = 12;
+            this.CharacterName03.Text = "Name";
+            this.CharacterName03.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // HealthProgressBar03
+            // 
+            this.HealthProgressBar03.Enabled = false;
+            this.HealthProgressBar03.Location = new System.Drawing.Point(614, 307);
+            this.HealthProgressBar03.Name = "HealthProgressBar03";
+            this.HealthProgressBar03.ProgressBarColor = System.Drawing.Color.Red;
+            this.HealthProgressBar03.Size = new System.Drawing.Size(65, 7);
+            this.HealthProgressBar03.TabIndex = 13;
+            // 
+            // MagicProgressBar03
+            // 
+            this.MagicProgressBar03.Enabled = false;
+            this.MagicProgressBar03.Location = new System.Drawing.Point(614, 320);
+            this.MagicProgressBar03.Name = "MagicProgressBar03";
+            this.MagicProgressBar03.ProgressBarColor = System.Drawing.Color.Blue;
+            this.MagicProgressBar03.Size = new System.Drawing.Size(65, 7);
+            this.MagicProgressBar03.TabIndex = 14;
+            // 
+            // InventoryButton03
+            // 
+            this.InventoryButton03.Location = new System.Drawing.Point(612, 338);
+            this.InventoryButton03.Name = "InventoryButton03";
+            this.InventoryButton03.Size = new System.Drawing.Size(36, 28);
+            this.InventoryButton03.TabIndex = 15;
+            this.toolTip.SetToolTip(this.InventoryButton03, "Character sheet and inventory");
+            this.InventoryButton03.Click += new System.EventHandler(this.InventoryButton03Click);
+            this.InventoryButton03.MouseDown += new System.Windows.Forms.MouseEventHandler(this.InventoryButton03_MouseDown);
+            this.InventoryButton03.MouseUp += new System.Windows.Forms.MouseEventHandler(this.InventoryButton03_MouseUp);
+            // 
+            // CharacterPosButton03
+            // 
+            this.CharacterPosButton03.Location = new System.Drawing.Point(648, 338);
+            this.CharacterPosButton03.Name = "CharacterPosButton03";
+            this.CharacterPosButton03.Size = new System.Drawing.Size(36, 28);
+            this.CharacterPosButton03.TabIndex = 16;
+            this.toolTip.SetToolTip(this.CharacterPosButton03, "Combat positions (P)");
+            this.CharacterPosButton03.Click += new System.EventHandler(this.CharacterPosButton_Click);
+            this.CharacterPosButton03.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton03_MouseDown);
+            this.CharacterPosButton03.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton03_MouseUp);
+            // 
+            // CharacterCastSpell03
+            // 
+            this.CharacterCastSpell03.Location = new System.Drawing.Point(684, 338);
+            this.CharacterCastSpell03.Name = "CharacterCastSpell03";
+            this.CharacterCastSpell03.Size = new System.Drawing.Size(36, 28);
+            this.CharacterCastSpell03.TabIndex = 17;
+            this.CharacterCastSpell03.Tag = "Magic3";
+            this.toolTip.SetToolTip(this.CharacterCastSpell03, "Cast a spell");
+            this.CharacterCastSpell03.Click += new System.EventHandler(this.CharacterCastSpell01_Click);
+            this.CharacterCastSpell03.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell03_MouseDown);
+            this.CharacterCastSpell03.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell03_MouseUp);
+            // 
+            // CharacterName04
+            // 
+            this.CharacterName04.BackColor = System.Drawing.Color.White;
+            this.CharacterName04.Location = new System.Drawing.Point(612, 376);
+            this.CharacterName04.Name = "CharacterName04";
+            this.CharacterName04.Size = new System.Drawing.Size(176, 16);
+            this.CharacterName04.TabIndex = 18;
+            this.CharacterName04.Text = "Name";
+            this.CharacterName04.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // HealthProgressBar04
+            // 
+            this.HealthProgressBar04.Enabled = false;
+            this.HealthProgressBar04.Location = new System.Drawing.Point(614, 403);
+            this.HealthProgressBar04.Name = "HealthProgressBar04";
+            this.HealthProgressBar04.ProgressBarColor = System.Drawing.Color.Red;
+            this.HealthProgressBar04.Size = new System.Drawing.Size(65, 7);
+            this.HealthProgressBar04.TabIndex = 19;
+            // 
+            // MagicProgressBar04
+            // 
+            this.MagicProgressBar04.Enabled = false;
+            this.MagicProgressBar04.Location = new System.Drawing.Point(614, 416);
+            this.MagicProgressBar04.Name = "MagicProgressBar04";
+            this.MagicProgressBar04.ProgressBarColor = System.Drawing.Color.Blue;
+            this.MagicProgressBar04.Size = new System.Drawing.Size(65, 7);
+            this.MagicProgressBar04.TabIndex = 20;
+            // 
+            // InventoryButton04
+            // 
+            this.InventoryButton04.Location = new System.Drawing.Point(612, 434);
+            this.InventoryButton04.Name = "InventoryButton04";
+            this.InventoryButton04.Size = new System.Drawing.Size(36, 28);
+            this.InventoryButton04.TabIndex = 21;
+            this.toolTip.SetToolTip(this.InventoryButton04, "Character sheet and inventory");
+            this.InventoryButton04.Click += new System.EventHandler(this.InventoryButton04Click);
+            this.InventoryButton04.MouseDown += new System.Windows.Forms.MouseEventHandler(this.InventoryButton04_MouseDown);
+            this.InventoryButton04.MouseUp += new System.Windows.Forms.MouseEventHandler(this.InventoryButton04_MouseUp);
+            // 
+            // CharacterPosButton04
+            // 
+            this.CharacterPosButton04.Location = new System.Drawing.Point(648, 434);
+            this.CharacterPosButton04.Name = "CharacterPosButton04";
+            this.CharacterPosButton04.Size = new System.Drawing.Size(36, 28);
+            this.CharacterPosButton04.TabIndex = 22;
+            this.toolTip.SetToolTip(this.CharacterPosButton04, "Combat positions (P)");
+            this.CharacterPosButton04.Click += new System.EventHandler(this.CharacterPosButton_Click);
+            this.CharacterPosButton04.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton04_MouseDown);
+            this.CharacterPosButton04.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterPosButton04_MouseUp);
+            // 
+            // CharacterCastSpell04
+            // 
+            this.CharacterCastSpell04.Location = new System.Drawing.Point(684, 434);
+            this.CharacterCastSpell04.Name = "CharacterCastSpell04";
+            this.CharacterCastSpell04.Size = new System.Drawing.Size(36, 28);
+            this.CharacterCastSpell04.TabIndex = 23;
+            this.CharacterCastSpell04.Tag = "Magic4";
+            this.toolTip.SetToolTip(this.CharacterCastSpell04, "Cast a spell");
+            this.CharacterCastSpell04.Click += new System.EventHandler(this.CharacterCastSpell01_Click);
+            this.CharacterCastSpell04.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell04_MouseDown);
+            this.CharacterCastSpell04.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CharacterCastSpell04_MouseUp);
+            // 
+            // CombatMeleeButton: the combat buttons sit in the 176x116 panel at (612, 472)
+            // and are shown by InitCombat
+            // 
+            this.CombatMeleeButton.Location = new System.Drawing.Point(632, 516);
+            this.CombatMeleeButton.Name = "CombatMeleeButton";
+            this.CombatMeleeButton.Size = new System.Drawing.Size(28, 28);
+            this.CombatMeleeButton.TabIndex = 24;
+            this.CombatMeleeButton.Visible = false;
+            this.toolTip.SetToolTip(this.CombatMeleeButton, "Melee attack (A)");
+            this.CombatMeleeButton.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CombatMeleeButton_MouseDown);
+            this.CombatMeleeButton.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CombatMeleeButton_MouseUp);
+            // 
+            // CombatMissileButton
+            // 
+            this.CombatMissileButton.Location = new System.Drawing.Point(668, 516);
+            this.CombatMissileButton.Name = "CombatMissileButton";
+            this.CombatMissileButton.Size = new System.Drawing.Size(28, 28);
+            this.CombatMissileButton.TabIndex = 25;
+            this.CombatMissileButton.Visible = false;
+            this.toolTip.SetToolTip(this.CombatMissileButton, "Missile attack (F)");
+            this.CombatMissileButton.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CombatMissileButton_MouseDown);
+            this.CombatMissileButton.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CombatMissileButton_MouseUp);
+            // 
+            // CombatMagicButton
+            // 
+            this.CombatMagicButton.Location = new System.Drawing.Point(704, 516);
+            this.CombatMagicButton.Name = "CombatMagicButton";
+            this.CombatMagicButton.Size = new System.Drawing.Size(28, 28);
+            this.CombatMagicButton.TabIndex = 26;
+            this.CombatMagicButton.Visible = false;
+            this.toolTip.SetToolTip(this.CombatMagicButton, "Cast a spell (C)");
+            this.CombatMagicButton.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CombatMagicButton_MouseDown);
+            this.CombatMagicButton.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CombatMagicButton_MouseUp);
+            // 
+            // CombatInventoryButton
+            // 
+            this.CombatInventoryButton.Location = new System.Drawing.Point(740, 516);
+            this.CombatInventoryButton.Name = "CombatInventoryButton";
+            this.CombatInventoryButton.Size = new System.Drawing.Size(28, 28);
+            this.CombatInventoryButton.TabIndex = 27;
+            this.CombatInventoryButton.Visible = false;
+            this.toolTip.SetToolTip(this.CombatInventoryButton, "Character sheet and inventory");
+            this.CombatInventoryButton.Click += new System.EventHandler(this.CombatInventoryButton_Click);
+            this.CombatInventoryButton.MouseDown += new System.Windows.Forms.MouseEventHandler(this.CombatInventoryButton_MouseDown);
+            this.CombatInventoryButton.MouseUp += new System.Windows.Forms.MouseEventHandler(this.CombatInventoryButton_MouseUp);
+            // 
+            // WorldMapMainMenuButton
+            // 
+            this.WorldMapMainMenuButton.Location = new System.Drawing.Point(12, 568);
+            this.WorldMapMainMenuButton.Name = "WorldMapMainMenuButton";
+            this.WorldMapMainMenuButton.Size = new System.Drawing.Size(60, 24);
+            this.WorldMapMainMenuButton.TabIndex = 28;
+            this.toolTip.SetToolTip(this.WorldMapMainMenuButton, "Menu (M)");
+            this.WorldMapMainMenuButton.Click += new System.EventHandler(this.WorldMapMainMenuClick);
+            // 
+            // CampButton
+            // 
+            this.CampButton.Location = new System.Drawing.Point(84, 568);
+            this.CampButton.Name = "CampButton";
+            this.CampButton.Size = new System.Drawing.Size(24, 24);
+            this.CampButton.TabIndex = 29;
+            this.toolTip.SetToolTip(this.CampButton, "Camp (C)");
+            this.CampButton.Click += new System.EventHandler(this.MainMenuCampClick);
+            // 
+            // EnterCodeButton
+            // 
+            this.EnterCodeButton.Location = new System.Drawing.Point(120, 568);
+            this.EnterCodeButton.Name = "EnterCodeButton";
+            this.EnterCodeButton.Size = new System.Drawing.Size(24, 24);
+            this.EnterCodeButton.TabIndex = 30;
+            this.toolTip.SetToolTip(this.EnterCodeButton, "Enter licence code");
+            this.EnterCodeButton.Click += new System.EventHandler(this.EnterCodeClick);
+            // 
+            // GoldLabel: right of its icon drawn by Render at (343, 570)
+            // 
+            this.GoldLabel.BackColor = System.Drawing.Color.Black;
+            this.GoldLabel.ForeColor = System.Drawing.Color.White;
+            this.GoldLabel.Location = new System.Drawing.Point(365, 572);
+            this.GoldLabel.Name = "GoldLabel";
+            this.GoldLabel.Size = new System.Drawing.Size(60, 16);
+            this.GoldLabel.TabIndex = 31;
+            this.GoldLabel.Text = "0";
+            // 
+            // FoodLabel: right of its icon drawn by Render at (429, 570)
+            // 
+            this.FoodLabel.BackColor = System.Drawing.Color.Black;
+            this.FoodLabel.ForeColor = System.Drawing.Color.White;
+            this.FoodLabel.Location = new System.Drawing.Point(451, 572);
+            this.FoodLabel.Name = "FoodLabel";
+            this.FoodLabel.Size = new System.Drawing.Size(60, 16);
+            this.FoodLabel.TabIndex = 32;
+            this.FoodLabel.Text = "0";
+            // 
+            // TimeLabel: right of its icon drawn by Render at (515, 570)
+            // 
+            this.TimeLabel.BackColor = System.Drawing.Color.Black;
+            this.TimeLabel.ForeColor = System.Drawing.Color.White;
+            this.TimeLabel.Location = new System.Drawing.Point(537, 572);
+            this.TimeLabel.Name = "TimeLabel";
+            this.TimeLabel.Size = new System.Drawing.Size(60, 16);
+            this.TimeLabel.TabIndex = 33;
+            this.TimeLabel.Text = "0";
+            // 
+            // m_WorldMapMidiTimer: started by InitializeGraphics
+            // 
+            this.m_WorldMapMidiTimer.Interval = 1000;
+            this.m_WorldMapMidiTimer.Tick += new System.EventHandler(this.m_WorldMapMidiTimer_Tick);
+            // 
+            // WorldMap: the map view is the 600x560 top left, the party panel the right-hand side
+            // 
+            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.ClientSize = new System.Drawing.Size(800, 600);
+            this.Controls.Add(this.CharacterName01);
+            this.Controls.Add(this.HealthProgressBar01);
+            this.Controls.Add(this.MagicProgressBar01);
+            this.Controls.Add(this.InventoryButton01);
+            this.Controls.Add(this.CharacterPosButton01);
+            this.Controls.Add(this.CharacterCastSpell01);
+            this.Controls.Add(this.CharacterName02);
+            this.Controls.Add(this.HealthProgressBar02);
+            this.Controls.Add(this.MagicProgressBar02);
+            this.Controls.Add(this.InventoryButton02);
+            this.Controls.Add(this.CharacterPosButton02);
+            this.Controls.Add(this.CharacterCastSpell02);
+            this.Controls.Add(this.CharacterName03);
+            this.Controls.Add(this.HealthProgressBar03);
+            this.Controls.Add(this.MagicProgressBar03);
+            this.Controls.Add(this.InventoryButton03);
+            this.Controls.Add(this.CharacterPosButton03);
+            this.Controls.Add(this.CharacterCastSpell03);
+            this.Controls.Add(this.CharacterName04);
+            this.Controls.Add(this.HealthProgressBar04);
+            this.Controls.Add(this.MagicProgressBar04);
+            this.Controls.Add(this.InventoryButton04);
+            this.Controls.Add(this.CharacterPosButton04);
+            this.Controls.Add(this.CharacterCastSpell04);
+            this.Controls.Add(this.CombatMeleeButton);
+            this.Controls.Add(this.CombatMissileButton);
+            this.Controls.Add(this.CombatMagicButton);
+            this.Controls.Add(this.CombatInventoryButton);
+            this.Controls.Add(this.WorldMapMainMenuButton);
+            this.Controls.Add(this.CampButton);
+            this.Controls.Add(this.EnterCodeButton);
+            this.Controls.Add(this.GoldLabel);
+            this.Controls.Add(this.FoodLabel);
+            this.Controls.Add(this.TimeLabel);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.MaximizeBox = false;
+            this.Name = "WorldMap";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "SolraTec";
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.WorldMap_KeyDown);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.WorldMap_MouseDown);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.WorldMap_Closing);
+            this.Closed += new System.EventHandler(this.WorldMap_Closed);
+            this.ResumeLayout(false);
+        }
 
         protected override void Dispose(bool disposing) {
             InitializeGame.Log("Disposing...");

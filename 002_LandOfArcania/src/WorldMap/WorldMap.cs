@@ -26,7 +26,7 @@ using Microsoft.DirectX.Direct3D;
 
 			// The attacker is always the combatant at m_AllCombatantsIterator. Target is passed by
 			// ref, so the rest of this method uses whatever Target AttackAction leaves behind.
-			switch(((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).AttackAction(RecieveDamage, ref Target))
+			switch((BaseCharacter.HIT_RESULT)((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).AttackAction(RecieveDamage, ref Target))
 			{
 
 				case BaseCharacter.HIT_RESULT.HIT_MISS:
