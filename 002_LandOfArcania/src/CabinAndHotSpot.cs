@@ -58,9 +58,6 @@ class CabinAndHotSpot
 	/// </summary>
 	public int ExecuteCabinOrHotSpot(int ID)
 		{
-		// The caller reads g_CabinHotSpotCombat as this bump's outcome, so start from none.
-		DeInitCabinHotSpotCombat();
-
 		if(m_TYPE == WAGON)
 			return 1;
 

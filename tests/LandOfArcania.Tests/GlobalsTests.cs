@@ -3,6 +3,9 @@ using System.IO;
 using System.Reflection;
 using Xunit;
 
+// Every test class shares the static Globals, so none runs beside another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class GlobalsTests
 {
     // What InitializeGame does before a new game or a load.

@@ -9,8 +9,6 @@ using Xunit;
 // The rules the small windows carry: PopUp's yes/no answer, MainMenu's answers to Main, Registration
 // refusing a key that is not valid, CharacterSheet spending level-up points and equipping, Position
 // refusing overlaps, SoundOptions writing the sound settings.
-// They share Globals, so they run in one collection.
-[Collection("Globals")]
 public class WindowTests
 {
     // Windows Forms wants an STA thread; a window that never closes fails the test instead of hanging it.
