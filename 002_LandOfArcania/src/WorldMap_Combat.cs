@@ -221,7 +221,6 @@ public partial class WorldMap : Form {
         // that a real monster combat will be after.. This is the same for cabin hotspot
         m_SoundEffects.PlayCombatMusic(m_IsMonsterPartyScout);
 
-        m_AreYouInCombat = true;
         this.WorldMapMainMenuButton.Hide();
         m_MonsterPartyToFight = MonsterPartyToFight;
 
@@ -247,6 +246,8 @@ public partial class WorldMap : Form {
         foreach (BaseCharacter BC in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty) {
             m_AllCombatants.Add(BC);
         }
+        // Set only once the combatants exist: under Mono, Hide() above repaints the form at once.
+        m_AreYouInCombat = true;
 
         m_BackGroundImage = GlobalBitmaps.COMBAT_BACKGROUND;
 
@@ -584,6 +585,8 @@ public partial class WorldMap : Form {
 						break;
 					}
 					InitializeGame.Log("You will cast a spell. Please select Spell to Cast!");
+					// Spells cast straight from the window (party spells) are paid by the active combatant
+					m_WorldMapWhoCastSpell = ((Character)(this.m_AllCombatants[this.m_AllCombatantsIterator])).m_Identifier;
 					this.LaunchCastSpellWindow();
 					break; }
             }

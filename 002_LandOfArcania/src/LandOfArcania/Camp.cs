@@ -745,9 +745,9 @@ namespace LandOfArcania
 
 		private void buttonQuit_Click(object sender, System.EventArgs e)
 		{
-            // Saving before Dispose means the next Camp dialog opens with these same choices.
+            // Saving before Close means the next Camp dialog opens with these same choices.
             this.CalculateCharacterAction();
-			this.Dispose();
+			this.Close();
 		}
 
 		private void buttonStartCamp_Click(object sender, System.EventArgs e)

@@ -259,8 +259,8 @@ namespace LandOfArcania
 
 		private void buttonFinish_Click(object sender, System.EventArgs e)
 		{
-			// When ExitGame is set, the process ends right after the window is disposed.
-			this.Dispose();
+			// When ExitGame is set, the process ends as the window closes.
+			this.Close();
 			if ( ExitGame )
 			{
 				Environment.Exit(0);

@@ -1195,7 +1195,7 @@ namespace LandOfArcania
 			this.bFinishButtonClicked = true;
 
 			FinalizeCharacter();
-			this.Dispose();
+			this.Close();
 			}
 	}
 	/// <summary>

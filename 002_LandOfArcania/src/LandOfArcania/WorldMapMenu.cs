@@ -258,7 +258,7 @@ namespace LandOfArcania
 				//Get ready to build up your game...
 				CharacterCreation newCharacter=new CharacterCreation();
 				newCharacter.ShowDialog(this);
-				ChapterInfoWindow windowInfo=new ChapterInfoWindow(0, worldMap, true);
+				ChapterInfoWindow windowInfo=new ChapterInfoWindow(0, worldMap, false);
 				windowInfo.ShowDialog();
 				//Pick your characters for the salvaation team
 				PartyCharacterSelection partyForm=new PartyCharacterSelection();
