@@ -186,12 +186,8 @@ public class JoinTests
     {
         OnWorldMap(map =>
         {
-            // Beside the bandits' cabin, with a road sign one step further east.
-            CabinAndHotSpot sign = new CabinAndHotSpot();
-            sign.m_ID = 4;
-            sign.m_TYPE = CabinAndHotSpot.ROADSIGN;
-            sign.m_LocOnWorldMap = new Point(136, 565);
-            Globals.g_GlobalCabinsAndHotSpots.Add(sign);
+            // Beside the bandits' cabin, with the road sign one step further east.
+            CabinAndHotSpot sign = Globals.ReturnCabinAndHotSpotFromInt(4);
             PartyOfCharacters party = (PartyOfCharacters)Globals.g_CharacterParty[0];
             party.m_PartyPosition = new Point(134, 565);
 
