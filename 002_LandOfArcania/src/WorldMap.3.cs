@@ -667,7 +667,7 @@ public partial class WorldMap : Form
         Invalidate();
 
         // Only when all four members are dead does the death dialog open. One living member keeps
-        // the game going.
+        // the game going. A fight still on is ended first, as the monster's-turn check does.
         int counter = 0;
         foreach (Character c in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty)
         {
@@ -676,7 +676,7 @@ public partial class WorldMap : Form
                 counter++;
             }
         }
-        if (counter == 4) { DisplayCombatDeathWindow(); }
+        if (counter == 4) { if (m_AreYouInCombat) DeInitCombat(); DisplayCombatDeathWindow(); }
     }
 
     private void DisplayCombatDeathWindow()

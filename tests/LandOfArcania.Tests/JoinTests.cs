@@ -151,6 +151,31 @@ public class JoinTests
         });
     }
 
+    // Issue 12: a monster's blow that kills the last member ends the fight before the death window.
+    [Fact]
+    public void ABlowOnTheLastMemberEndsTheFightBeforeTheDeathWindow()
+    {
+        OnWorldMap(map =>
+        {
+            Call(map, "InitCombat", Globals.ReturnMonsterPartyToFightFromName("Goblin Scouts"), false);
+            PartyOfCharacters party = (PartyOfCharacters)Globals.g_CharacterParty[0];
+            for (int i = 0; i < 3; i++)
+                ((Character)party.CharacterParty[i]).p_IsDead = true;
+            Character last = (Character)party.CharacterParty[3];
+            last.p_CurrentHitPoints = 1;
+            GiveTurn(map, true);
+
+            // A roll of 1 is a cataclysmic blow.
+            Globals.rng = new Dice(0);
+            Call(map, "AttackCharater", last, false);
+
+            Assert.True(last.p_IsDead);
+            Assert.Equal(3, Globals.GAME_STATE);
+            Assert.False(WorldMap.m_AreYouInCombat);
+            Assert.False(Field<System.Windows.Forms.Timer>(map, "m_CombatTimer").Enabled);
+        });
+    }
+
     [Fact]
     public void APartySpellInCombatHealsOnceAndAdvancesOneTurn()
     {
