@@ -430,7 +430,7 @@ return ReturnValue;
 
 
 		/// <summary>
-		/// Sorts BaseCharacter by Current Hit Points
+		/// Descending by Current Hit Points, so the strongest goes first.
 		/// </summary>
 		public class SortByStrongest : IComparer
 			{
@@ -438,10 +438,10 @@ return ReturnValue;
 				{
 
 				if( ((BaseCharacter)x).p_CurrentHitPoints > ( (BaseCharacter)y).p_CurrentHitPoints)
-					return 1;
+					return -1;
 
 				if(((BaseCharacter)x).p_CurrentHitPoints < ( (BaseCharacter)y).p_CurrentHitPoints)
-				return -1;
+				return 1;
 
 				return 0;
 				}

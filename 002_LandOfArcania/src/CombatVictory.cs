@@ -106,6 +106,7 @@ public class CombatVictory : System.Windows.Forms.Form
 				{
 					components.Dispose();
 				}
+				ITEMS_WEAPONS_ARMOR.Dispose();
 			}
 			base.Dispose( disposing );
 		}

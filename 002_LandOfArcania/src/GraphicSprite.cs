@@ -105,8 +105,10 @@ class GraphicSprite
 		float m;
 
 		// Equal X gives a zero denominator, so m becomes an infinity whose sign tells the vertical
-		// direction; equal X and Y give NaN, which skips both infinity branches.
+		// direction; equal X and Y give NaN: the missile is already there.
 		m = (m_Position.Y - m_Destination.Y) / (m_Position.X - m_Destination.X);
+		if(float.IsNaN(m))
+			return true;
 
 		if(float.IsNegativeInfinity(m))
 		{

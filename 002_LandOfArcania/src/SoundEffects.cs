@@ -199,7 +199,7 @@ public class SoundEffects
 
     /// <summary>
     /// The Audio and device arguments are not used as inputs. Returns a new Audio, or null when
-    /// music is off or the file is missing. Volume comes from g_volSndEfx.
+    /// music is off or the file is missing. Volume comes from g_volMusic.
     /// </summary>
     public static Audio PlayMidiFile(Audio Audio, Microsoft.DirectX.DirectSound.Device device, string MidiFileName)
     {
@@ -216,7 +216,7 @@ public class SoundEffects
         }
         Audio = new Audio(MidiFileName);
         int VolumeSetting;
-        VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
+        VolumeSetting = (100 - Globals.g_volMusic) * -8000 / 100;// Flipped.
         Audio.Volume = VolumeSetting;
         Audio.Play();
         m_SndCurrentlyPlaying = MidiFileName;
@@ -258,7 +258,7 @@ public class SoundEffects
                 InitializeGame.Log(exc.ToString());
             }
             int VolumeSetting;
-            VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
+            VolumeSetting = (100 - Globals.g_volMusic) * -8000 / 100;// Flipped.
             m_Audio.Volume = VolumeSetting;
             m_Audio.Play();
             m_SoundFader.Stop();
@@ -292,7 +292,7 @@ public class SoundEffects
         {
             m_Audio = new Audio(MidiFileName);
             int VolumeSetting;
-            VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
+            VolumeSetting = (100 - Globals.g_volMusic) * -8000 / 100;// Flipped.
             m_Audio.Volume = VolumeSetting;
             m_Audio.Play();
             m_SndCurrentlyPlaying = MidiFileName;
@@ -304,9 +304,11 @@ public class SoundEffects
             {
                 m_Audio.Open(MidiFileName);
                 int VolumeSetting;
-                VolumeSetting = (100 - Globals.g_volSndEfx) * -8000 / 100;// Flipped.
+                VolumeSetting = (100 - Globals.g_volMusic) * -8000 / 100;// Flipped.
                 m_Audio.Volume = VolumeSetting;
                 m_Audio.Play();
+                m_SndCurrentlyPlaying = MidiFileName;
+                m_Audio.Ending -= new EventHandler(m_Audio_Ending);
                 m_Audio.Ending += new EventHandler(m_Audio_Ending);	// (The song is going to fade out rather than end...)
             }
         }
@@ -357,8 +359,8 @@ public class SoundEffects
     }
 
     /// <summary>
-    /// Paused audio is left untouched. Otherwise the Audio is stopped and released, so the next
-    /// PlayMidiFile creates a fresh one and attaches Ending again.
+    /// Paused audio is left untouched. Otherwise the Audio is stopped and released, with any fade
+    /// under way, so the next PlayMidiFile creates a fresh one and attaches Ending again.
     /// </summary>
     public void StopPlayingMusic()
     {
@@ -370,7 +372,10 @@ public class SoundEffects
         {
             return;
         }
+        if (m_SoundFader != null) m_SoundFader.Stop();
+        isSoundFading = false;
         m_Audio.Stop();
+        m_Audio.Dispose();
         m_Audio = null;
     }
 

@@ -42,11 +42,13 @@ public partial class WorldMap : Form
             {
                 var healerWindow = new LandOfArcania.TownHealer(currentNPC, this);
                 healerWindow.ShowDialog();
+                healerWindow.Dispose();
             }
             else
             {
                var NPCWindow = new SolraTec.NPCInteraction(currentNPC);
                NPCWindow.ShowDialog();
+               NPCWindow.Dispose();
                GoldLabel.Text = ((PartyOfCharacters) Globals.g_CharacterParty[0]).p_PartyGold.ToString();
                FoodLabel.Text = ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood.ToString();
                 // A plain NPC talk may complete a quest, so the town's NPC list is refreshed
@@ -128,6 +130,7 @@ public partial class WorldMap : Form
             {
                 var combatVictoryWindow = new CombatVictory(m_MonsterPartyToFight, this);
                 combatVictoryWindow.ShowDialog();
+                combatVictoryWindow.Dispose();
                 
                 // If you stepped on the cabin let the treasure chest trigger event go, then move after you get the treasure.
                 if (CabinAndHotSpot.g_StepOnCabin)

@@ -26,6 +26,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 	
 			PopUp PU = new PopUp( StringOfExplanations, "Entering Town", false ) ;
 			PU.ShowDialog() ;		
+			PU.Dispose() ;
 		}
 
 		// Set before the map is loaded, so the in-town flag is true even when the town name is

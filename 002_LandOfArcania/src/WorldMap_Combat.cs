@@ -50,17 +50,20 @@ public partial class WorldMap : Form {
     } // end of Method CombatInventoryButton_MouseUp
 
     public void CombatInventoryButton_Click(object obj, EventArgs ea) {
-        // The cast assumes the active combatant is a party Character. A monster in this slot would
-        // make the cast throw.
+        // On a monster's turn the click does nothing, the same as a key press in CombatForm_KeyUp.
+        if (((BaseCharacter)(this.m_AllCombatants[this.m_AllCombatantsIterator])).m_IsMonster == true) return;
         int selectedId = ((Character)(this.m_AllCombatants[this.m_AllCombatantsIterator])).m_Identifier;
         this.LaunchCharacterSheetWindow(selectedId, true);
     } // end of Method CombatInventoryButton_Click
 
-    // Image of the empty tile shown on a cast spell button of a dead character
+    // Image of the empty tile shown on a cast spell button of a dead character, copied once
+    private Image m_DeadCharacterCastSpellImage;
     private Image DeadCharacterCastSpellImage() {
         // The copied piece of the world tile sheet is exactly the size of the spell button. It
         // uses the shared pixel format so it draws the same way as the other images.
-        return m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), this.CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+        if (m_DeadCharacterCastSpellImage == null)
+            m_DeadCharacterCastSpellImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), this.CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+        return m_DeadCharacterCastSpellImage;
     } // end of Method DeadCharacterCastSpellImage
 
     private bool IsPartyCharacterDead(int index) {
@@ -212,6 +215,7 @@ public partial class WorldMap : Form {
         CombatInit ci = new CombatInit(MonsterPartyToFight, IsAmbush);
         // ShowDialog is modal, so the code below waits until the initiative dialog is closed.
         ci.ShowDialog(); // WAIT for Combatants Initiative before starting combat
+        ci.Dispose();
 
         // Sets all hot spot obstacles
         PopulateCurrentCombatObstacles(Globals.CombatTerrainType, ref MonsterPartyToFight);

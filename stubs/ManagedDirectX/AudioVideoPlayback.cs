@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Microsoft.DirectX.AudioVideoPlayback
 {
-    public class Audio
+    public class Audio : IDisposable
     {
         private bool playing;
 
@@ -44,6 +44,11 @@ namespace Microsoft.DirectX.AudioVideoPlayback
         }
 
         public void Stop()
+        {
+            playing = false;
+        }
+
+        public void Dispose()
         {
             playing = false;
         }

@@ -230,7 +230,7 @@ namespace Microsoft.DirectX.Direct3D
         internal BaseTexture() { }
     }
 
-    public class Texture : BaseTexture
+    public class Texture : BaseTexture, IDisposable
     {
         private readonly Bitmap image;
 
@@ -247,6 +247,11 @@ namespace Microsoft.DirectX.Direct3D
         }
 
         internal Bitmap Image { get { return image; } }
+
+        public void Dispose()
+        {
+            image.Dispose();
+        }
 
         /// <summary>The texture's size in texels (the same size DrawUserPrimitives samples with).</summary>
         public SurfaceDescription GetLevelDescription(int level)

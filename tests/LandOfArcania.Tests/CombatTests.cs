@@ -1,3 +1,9 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using LandOfArcania;
+using Microsoft.DirectX;
+using Microsoft.DirectX.Direct3D;
 using Xunit;
 
 public class CombatTests
@@ -36,6 +42,38 @@ public class CombatTests
         // One 1-sided die + 2 strength = 3, split 33/34/33 over pierce, slash and blunt.
         Assert.Equal(-3, target.RecieveBlow(attacker.DeliverBlow(false)), 6);
         Assert.Equal(17, target.p_CurrentHitPoints, 6);
+    }
+
+    [Fact]
+    public void StrongestSortPutsTheMostHitPointsFirst()
+    {
+        ArrayList targets = new ArrayList();
+        foreach (int hitPoints in new[] { 5, 20, 12 })
+        {
+            BaseCharacter m = Monster();
+            m.p_CurrentHitPoints = hitPoints;
+            targets.Add(m);
+        }
+        targets.Sort(new BaseCharacter.SortByStrongest());
+        Assert.Equal(20, ((BaseCharacter)targets[0]).p_CurrentHitPoints);
+        Assert.Equal(5, ((BaseCharacter)targets[2]).p_CurrentHitPoints);
+    }
+
+    // Half a unit of time moves a particle 0.1 along its (unit) velocity from where it was fired.
+    [Fact]
+    public void ParticlesMoveOnFromWhereTheyWereFired()
+    {
+        Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        Device device = new Device(0, DeviceType.Hardware, new Control(), CreateFlags.SoftwareVertexProcessing, new PresentParameters());
+        SpecialEffects effects = new SpecialEffects(device);
+        effects.AddFiringEffect(10, new Vector3(10, 0, 0), new Vector3(1, 0, 0));
+        effects.Update(0.5f);
+
+        ArrayList particles = (ArrayList)typeof(SpecialEffects).GetField("particlesList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(effects);
+        Assert.NotEmpty(particles);
+        foreach (Particle p in particles)
+            Assert.InRange(p.positionVector.X, 10.05f, 10.15f);
+        effects.Dispose();
     }
 
     [Fact]

@@ -88,9 +88,9 @@ public class JoinTests
         return typeof(WorldMap).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, args);
     }
 
-    static T Field<T>(WorldMap map, string name)
+    static T Field<T>(Form form, string name)
     {
-        return (T)typeof(WorldMap).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map);
+        return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
     }
 
     static void SetField(WorldMap map, string name, object value)
@@ -122,6 +122,73 @@ public class JoinTests
             Assert.True(WorldMap.m_AreYouInCombat);
             Assert.Same(Globals.g_RandomMonsterPartyFromCamp, Field<MonsterParty>(map, "m_MonsterPartyToFight"));
             Assert.True(Globals.g_RandomMonsterPartyFromCamp.p_IsScout);
+        });
+    }
+
+    // Hours that are not a number are asked for again, and Quit stays usable.
+    [Fact]
+    public void CampAsksAgainForHoursThatAreNotANumber()
+    {
+        OnWorldMap(map =>
+        {
+            PartyOfCharacters party = (PartyOfCharacters)Globals.g_CharacterParty[0];
+            int minutes = party.m_TimeMinutes;
+            Camp camp = new Camp(map);
+            Field<RadioButton>(camp, "radioButtonSpecifyHours").Checked = true;
+            Field<TextBox>(camp, "NumberOfHours").Text = "abc";
+            camp.GetType().GetMethod("buttonStartCamp_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(camp, new object[] { camp, EventArgs.Empty });
+
+            Assert.True(Field<Button>(camp, "buttonQuit").Enabled);
+            Assert.Equal(minutes, party.m_TimeMinutes);
+            camp.Dispose();
+        });
+    }
+
+    // Finish on the opening chapter runs the window's closing: the flag is cleared and its music stops.
+    [Fact]
+    public void FinishClosesTheChapterWindowAndItsMusic()
+    {
+        bool music = Globals.g_bPlayMidi;
+        OnWorldMap(map =>
+        {
+            Globals.g_bPlayMidi = true;
+            ChapterInfoWindow chapter = new ChapterInfoWindow(0, null, false);
+            chapter.Shown += (s, e) => chapter.GetType().GetMethod("buttonFinish_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chapter, new object[] { chapter, EventArgs.Empty });
+            chapter.ShowDialog();
+
+            Assert.False(Globals.AreYouInChapterWindow);
+            Assert.False(Field<Microsoft.DirectX.AudioVideoPlayback.Audio>(chapter, "m_Audio").Playing);
+        });
+        Globals.g_bPlayMidi = music;
+    }
+
+    // A merchant's list may hold a name shorter than "Spell ".
+    [Fact]
+    public void AShopOpensWithAShortItemName()
+    {
+        OnWorldMap(map =>
+        {
+            NPC_INFO merchant = new NPC_INFO();
+            MerchantItem claws = new MerchantItem();
+            claws.m_Name = "Claws";
+            merchant.m_MerchantItems.Add(claws);
+            Transaction shop = new Transaction(merchant, map);
+            Assert.Equal("Claws", Field<ListView>(shop, "listView1").Items[0].Text);
+            shop.Dispose();
+            Globals.AreYouInTransaction = false;
+        });
+    }
+
+    // The combat inventory button does nothing on a monster's turn.
+    [Fact]
+    public void TheCombatInventoryButtonWaitsOutAMonstersTurn()
+    {
+        OnWorldMap(map =>
+        {
+            Call(map, "InitCombat", Globals.ReturnMonsterPartyToFightFromName("Goblin Scouts"), false);
+            GiveTurn(map, true);
+            map.CombatInventoryButton_Click(map, EventArgs.Empty);
+            Assert.True(WorldMap.m_AreYouInCombat);
         });
     }
 

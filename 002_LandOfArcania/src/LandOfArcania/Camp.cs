@@ -752,13 +752,22 @@ namespace LandOfArcania
 
 		private void buttonStartCamp_Click(object sender, System.EventArgs e)
 		{
-			// Quit is re-enabled only after a run of up to 72 hours completes.
+			// Quit is re-enabled only after a run of up to 72 hours completes, or when the hour
+			// box is not a whole number.
 			this.buttonQuit.Enabled = false;
 
 			// In Until Fully Rested mode the hour box is not read, and ExecuteCamp ignores the
-			// hour count there. The box text must parse as an int.
+			// hour count there. A box that is not a whole number is asked for again.
 			if(this.radioButtonSpecifyHours.Checked == true)
-				this.NumHoursToCamp = int.Parse(this.NumberOfHours.Text.ToString());
+			{
+				if(!int.TryParse(this.NumberOfHours.Text.ToString(), out this.NumHoursToCamp))
+				{
+					this.buttonQuit.Enabled = true;
+					PopUp popup = new PopUp("Please type the number of hours to camp.", "Hours to camp", false);
+					popup.ShowDialog();
+					return;
+				}
+			}
 			else
 				InitializeGame.Log("*Error: Please select a duration before continuing");
 			
@@ -948,32 +957,32 @@ namespace LandOfArcania
 					this.UpdateGUIControlsofWorldMap();
 					System.Threading.Thread.Sleep(500);
 				}//end for loop
+			}//end sleep for X amount of time
 
-				// Food spoiled by ambush rolls is collected over all hours and taken once at the
-				// end. It is clamped to the food on hand so the count cannot go below zero: 12
-				// spoiled with 7 on hand removes 7. It is skipped when m_bPermaFrostFoodBag is
-				// set.
-				if(m_FoodLost > 0 && !((PartyOfCharacters)Globals.g_CharacterParty[0]).m_bPermaFrostFoodBag)
-				{
-					if(m_FoodLost > ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood)
-						m_FoodLost = ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood;
+			// Food spoiled by ambush rolls is collected over all hours and taken once at the
+			// end. It is clamped to the food on hand so the count cannot go below zero: 12
+			// spoiled with 7 on hand removes 7. It is skipped when m_bPermaFrostFoodBag is
+			// set.
+			if(m_FoodLost > 0 && !((PartyOfCharacters)Globals.g_CharacterParty[0]).m_bPermaFrostFoodBag)
+			{
+				if(m_FoodLost > ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood)
+					m_FoodLost = ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood;
 
-					string m_PopUpText = "As you break camp you notice that some of your food has gone bad.  It smells spoiled, " +
-						"and there is nothing you can do but throw it out.  You wish you can find a better way to preserve your rations.";
+				string m_PopUpText = "As you break camp you notice that some of your food has gone bad.  It smells spoiled, " +
+					"and there is nothing you can do but throw it out.  You wish you can find a better way to preserve your rations.";
 
-					m_PopUpText+= Environment.NewLine;
-					m_PopUpText+= Environment.NewLine;
+				m_PopUpText+= Environment.NewLine;
+				m_PopUpText+= Environment.NewLine;
                     m_PopUpText += "You lost " + m_FoodLost.ToString() + " food rations.";
-					PopUp popup = new PopUp(m_PopUpText, "You've been robbed", false);
+				PopUp popup = new PopUp(m_PopUpText, "You've been robbed", false);
                     popup.ShowDialog();
 
                     ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood = ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood - this.m_FoodLost;
-				}
+			}
 
-				this.worldmap.TimeLabel.Text = ArcaniaTime.ReturnDateTimeFormat(((PartyOfCharacters)Globals.g_CharacterParty[0]).m_TimeMinutes);
-				this.worldmap.TimeLabel.Update();
-				this.UpdateGUIControlsofWorldMap();
-			}//end sleep for X amount of time
+			this.worldmap.TimeLabel.Text = ArcaniaTime.ReturnDateTimeFormat(((PartyOfCharacters)Globals.g_CharacterParty[0]).m_TimeMinutes);
+			this.worldmap.TimeLabel.Update();
+			this.UpdateGUIControlsofWorldMap();
 
 
 		}

@@ -149,7 +149,7 @@ namespace LandOfArcania
                         catch
                         {
                             InitializeGame.LogRelease("*********************************************************");
-                            InitializeGame.LogRelease("***Trapped an Error in CastSpell. m_AreYouInCombat = false: CastSpell.m_LastSpellCast_Combat=" + m_LastSpellCast_Combat.ToString());
+                            InitializeGame.LogRelease("***Trapped an Error in CastSpell. m_AreYouInCombat = false: CastSpell.m_LastSpellCast_WorldMap=" + m_LastSpellCast_WorldMap.ToString());
                             InitializeGame.LogRelease("*********************************************************");
 
                             //I need to reset variables andcheck variables

@@ -280,15 +280,17 @@ namespace LandOfArcania
 		}
 
 		/// <summary>
-		/// Stops only audio this window started itself; music played through
-		/// worldMap.m_SoundEffects is left playing.
+		/// Ends the page timer, and stops and releases only audio this window started itself;
+		/// music played through worldMap.m_SoundEffects is left playing.
 		/// </summary>
 		private void ChapterInfoWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			Globals.AreYouInChapterWindow = false;
+			m_Timer.Dispose();
 			if ( m_Audio != null )
 			{
 				m_Audio.Stop();
+				m_Audio.Dispose();
 			}
 			
 			if ( ExitGame )

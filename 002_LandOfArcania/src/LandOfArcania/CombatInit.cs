@@ -145,6 +145,7 @@ namespace LandOfArcania
                     Rectangle rect = new Rectangle(temp.m_AnimationStartPoint, new Size(50,50));
                     Bitmap btemp = (Bitmap)Bitmap.FromFile("Bitmaps/m_Animation.bmp");
                     Bitmap bitmap = btemp.Clone(rect, GlobalBitmaps.g_pf);
+                    btemp.Dispose();
                     
                     // Pixel (1,1) is taken as the background colour, and every pixel of that
                     // colour becomes transparent.

@@ -961,8 +961,8 @@ namespace LandOfArcania
 			Assembly thisExecutable = Assembly.GetAssembly(this.GetType());
 			// The resource name must match the embedded file's full name exactly. Otherwise the
 			// stream is null and Load fails.
-			Stream inStream = thisExecutable.GetManifestResourceStream("SolraTec.Data.Companions.xml");
-			companionDocument.Load(inStream);
+			using(Stream inStream = thisExecutable.GetManifestResourceStream("SolraTec.Data.Companions.xml"))
+				companionDocument.Load(inStream);
 			
 			XmlNodeList	companionNodeArray = companionDocument.GetElementsByTagName("Companion");
 			// Each Companion element fills the slot at its own position. A ninth element would

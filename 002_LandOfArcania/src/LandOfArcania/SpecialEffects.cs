@@ -62,11 +62,8 @@ namespace LandOfArcania
                 // Fade drops 0.25 per unit of elapsed time, so a particle starting at 1 lasts 4
                 // units.
                 particle.fadeProgression = particle.fadeProgression - elapsedTime * 0.25f;
-                particle.positionVector = particle.positionVector + particle.initialVelocity;
-
-                particle.positionVector.X = particle.positionVector.X * 0.2f;
-                particle.positionVector.Y = particle.positionVector.Y * 0.2f;
-                particle.positionVector.Z = particle.positionVector.Z * 0.2f;
+                // Moves 0.2 of the unit velocity per unit of elapsed time.
+                particle.positionVector = particle.positionVector + particle.initialVelocity * (elapsedTime * 0.2f);
 
 
                 // Clamps to zero so the colour lerp in Draw never gets a negative weight.
@@ -280,6 +277,7 @@ namespace LandOfArcania
         {
             // Releasing the buffer is the same work as handling a lost device.
             OnDeviceLost(null, EventArgs.Empty);
+            particleTexture.Dispose();
         }
 
         void OnDeviceLost(object sender, EventArgs e)

@@ -152,6 +152,8 @@ namespace LandOfArcania
 				{
 					components.Dispose();
 				}
+				bitmap.Dispose();
+				m_PortraitSpellTimer.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -1037,6 +1039,7 @@ namespace LandOfArcania
 			// Scaled to 65x65, the size of the portrait boxes.
 			g.DrawImage(bitmapDemo,0,0,65,65);
 			g.Dispose();
+			bitmapDemo.Dispose();
 
 			this.pictureBoxCharacterPortrait00.Invalidate();
 			this.pictureBoxCharacterPortrait01.Invalidate();

@@ -623,7 +623,7 @@ namespace LandOfArcania
 					{
 						// The same six-character skip as in the description code. Each selected
 						// row is compared with every spell the party knows.
-						string tempStr = this.listView1.Items[i].Text.Substring(6);
+						string tempStr = this.listView1.Items[i].Text.Substring(Math.Min(6, this.listView1.Items[i].Text.Length));
 						if(tempStr.Equals(m.name))
 						{
 							PopUp testPop = new PopUp("Your party already knows this spell and doesn't need to buy another.", "Spell already purchased.",  false);
@@ -849,14 +849,15 @@ namespace LandOfArcania
 					if(((PartyOfCharacters) Globals.g_CharacterParty[0]).m_bSextant)
 					{
 						// The strikeout font is only ever set here, never cleared, so a
-						// struck-through row stays struck through for the life of this window.
-						Font strikeThrough = new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Bold | FontStyle.Strikeout, GraphicsUnit.Point, ((System.Byte)(0)));
+						// struck-through row stays struck through for the life of this window
+						// and keeps the font it was given first.
+						Font strikeThrough = lvi.Font.Strikeout ? lvi.Font : new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Bold | FontStyle.Strikeout, GraphicsUnit.Point, ((System.Byte)(0)));
 						lvi.Font = strikeThrough;
 					}
 				}
 				foreach(MagicSpell m in Globals.g_MagicSpellList)
 				{
-					string tempStr = lvi.Text.Substring(6);
+					string tempStr = lvi.Text.Substring(Math.Min(6, lvi.Text.Length));
 					if(tempStr.Equals(m.name))
 					{
 						lvi.ForeColor = this.ColorSpell;
@@ -866,10 +867,10 @@ namespace LandOfArcania
 				// the rule in the buy path that a known spell is refused.
 				foreach(MagicSpell m in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CurrentSpells)
 				{
-					string tempStr = lvi.Text.Substring(6);
+					string tempStr = lvi.Text.Substring(Math.Min(6, lvi.Text.Length));
 					if(tempStr.Equals(m.name))
 					{
-						Font strikeThrough = new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Bold | FontStyle.Strikeout, GraphicsUnit.Point, ((System.Byte)(0)));
+						Font strikeThrough = lvi.Font.Strikeout ? lvi.Font : new Font("Microsoft Sans Serif", (float)8.25, FontStyle.Bold | FontStyle.Strikeout, GraphicsUnit.Point, ((System.Byte)(0)));
 						lvi.Font = strikeThrough;
 						lvi.ForeColor = this.ColorPartySpell;
 					}

@@ -143,6 +143,7 @@ namespace LandOfArcania
 		{
 			SoundOptions soundForm=new SoundOptions();
 			soundForm.ShowDialog(this);
+			soundForm.Dispose();
 		}
 
 		private void buttonSaveGame_Click(object sender, System.EventArgs e)

@@ -98,7 +98,7 @@ namespace SolraTec
 				{
 					components.Dispose();
 				}
-		
+				pictureBoxCharacterPortrait.Image.Dispose();
 			} 
 			base.Dispose( disposing );
 		}
@@ -289,7 +289,8 @@ namespace SolraTec
 
 				textBoxAskKeyWord.Text = textBoxAskKeyWord.Text.Trim();
 				// These fixed replies return before keyword matching and before highlighting, so
-				// m_KeyWordLocations keeps the entries from the text shown before.
+				// the keyword locations of the text shown before are cleared here.
+				m_KeyWordLocations.Clear();
 				if (textBoxAskKeyWord.Text.ToUpper().Equals("SHIT") || textBoxAskKeyWord.Text.ToUpper().Equals("FUCK") || textBoxAskKeyWord.Text.ToUpper().Equals("FUCK YOU")
 					 || textBoxAskKeyWord.Text.ToUpper().Equals("ASS HOLE") || textBoxAskKeyWord.Text.ToUpper().Equals("SHITHEAD") || textBoxAskKeyWord.Text.ToUpper().Equals("SHIT HEAD")
 					 || textBoxAskKeyWord.Text.ToUpper().Equals("ASS") || textBoxAskKeyWord.Text.ToUpper().Equals("ASSHOLE"))
@@ -415,10 +416,8 @@ namespace SolraTec
 			foreach(ArrayList keyword in m_npc.m_QuestionAnswers)
 			{
 				i = sText.ToUpper().IndexOf(((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).ToUpper(), 0);
-				// The loop stops at index 0, so a keyword at the very start of the text is never
-				// highlighted; this also keeps the i - 1 check below inside the string. Example:
-				// "Guard duty" with keyword "guard" gives i = 0 and no highlight.
-				while ((i) > 0)
+				// A keyword at the very start of the text has nothing before it to check.
+				while ((i) >= 0)
 				{
 					// A keyword is highlighted only when a space or punctuation follows it, so one
 					// ending the text is skipped. The bound test must come first so the indexer
@@ -434,7 +433,8 @@ namespace SolraTec
 						)
 					{
 						// Check that the word stands on its own and is not part of a longer word
-						if  (   richTextBox1.Text[i - 1] == ' ' ||
+						if  (   i == 0 ||
+							    richTextBox1.Text[i - 1] == ' ' ||
 							    richTextBox1.Text[i - 1] == ',' ||
 								richTextBox1.Text[i - 1] == '.' ||
 								richTextBox1.Text[i - 1] == '!' ||
