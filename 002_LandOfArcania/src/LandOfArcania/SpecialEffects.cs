@@ -23,6 +23,7 @@ namespace LandOfArcania
 
         Texture particleTexture = null;
         VertexBuffer vertexBuffer = null;
+        Device device = null;
 
         float time = 0;
         /// <summary>
@@ -44,6 +45,7 @@ namespace LandOfArcania
             particleTexture = TextureLoader.FromFile(device, @"Bitmaps/particle.bmp", 0, 0, 0, 0, Format.A8B8G8R8, Pool.Managed, Filter.None, Filter.None, Color.FromArgb(0, 255, 0).ToArgb());
             device.DeviceLost += new EventHandler(OnDeviceLost);
             device.DeviceReset += new EventHandler(OnDeviceReset);
+            this.device = device;
 
             // Creates the vertex buffer once now; later calls come from the device's reset event.
             OnDeviceReset(device, EventArgs.Empty);
@@ -278,6 +280,8 @@ namespace LandOfArcania
             // Releasing the buffer is the same work as handling a lost device.
             OnDeviceLost(null, EventArgs.Empty);
             particleTexture.Dispose();
+            device.DeviceLost -= new EventHandler(OnDeviceLost);
+            device.DeviceReset -= new EventHandler(OnDeviceReset);
         }
 
         void OnDeviceLost(object sender, EventArgs e)
