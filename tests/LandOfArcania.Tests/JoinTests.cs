@@ -83,9 +83,9 @@ public class JoinTests
             throw new Exception("on the window thread: " + error, error);
     }
 
-    static object Call(WorldMap map, string method, params object[] args)
+    static object Call(Form form, string method, params object[] args)
     {
-        return typeof(WorldMap).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, args);
+        return form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
     }
 
     static T Field<T>(Form form, string name)
@@ -136,7 +136,7 @@ public class JoinTests
             Camp camp = new Camp(map);
             Field<RadioButton>(camp, "radioButtonSpecifyHours").Checked = true;
             Field<TextBox>(camp, "NumberOfHours").Text = "abc";
-            camp.GetType().GetMethod("buttonStartCamp_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(camp, new object[] { camp, EventArgs.Empty });
+            Call(camp, "buttonStartCamp_Click", camp, EventArgs.Empty);
 
             Assert.True(Field<Button>(camp, "buttonQuit").Enabled);
             Assert.Equal(minutes, party.m_TimeMinutes);
@@ -153,7 +153,7 @@ public class JoinTests
         {
             Globals.g_bPlayMidi = true;
             ChapterInfoWindow chapter = new ChapterInfoWindow(0, null, false);
-            chapter.Shown += (s, e) => chapter.GetType().GetMethod("buttonFinish_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chapter, new object[] { chapter, EventArgs.Empty });
+            chapter.Shown += (s, e) => Call(chapter, "buttonFinish_Click", chapter, EventArgs.Empty);
             chapter.ShowDialog();
 
             Assert.False(Globals.AreYouInChapterWindow);
