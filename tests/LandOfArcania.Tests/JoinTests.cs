@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using LandOfArcania;
 using Xunit;
 
-// Where the joined parts of the world map meet (issue 8): a camp ambush, a load after a lost
+// Where the joined parts of the world map meet: a camp ambush, a load after a lost
 // fight, a party spell in combat, and a second cabin after a cabin fight. Each goes through the
 // game's own calls on a real WorldMap; the windows it opens are answered as a player would.
 public class JoinTests
@@ -218,7 +218,7 @@ public class JoinTests
         });
     }
 
-    // Issue 12: a monster's blow that kills the last member ends the fight before the death window.
+    // A monster's blow that kills the last member ends the fight before the death window.
     [Fact]
     public void ABlowOnTheLastMemberEndsTheFightBeforeTheDeathWindow()
     {
