@@ -23,10 +23,10 @@ using LOA;
       int nCol;
       int nRow;
       float fSpeed;  //for player movement speed
-      bool bStatus;
+      bool bMissileArrived;
       int iIndexToUse;
       System.Drawing.Rectangle downloadRect;
-      int nCurrentFrame;
+      int nPortraitOffsetY;
 
       if (device == null) //DirectX Not Initilized - Exit Function.
           return;
@@ -70,20 +70,20 @@ using LOA;
         downloadRect = new System.Drawing.Rectangle(new System.Drawing.Point(0,0),new System.Drawing.Size(20,20));
 
         //Based on Players position in the world, draw the portion of world around them.
-        for(i = nStartX,nRow=0;i < nStartX + 30;i++)
+        for(i = nStartX,nCol=0;i < nStartX + 30;i++)
           {
           // The view is 30 columns by 28 rows of 20-pixel tiles, which makes 600x560 pixels. The
           // map must have valid indices from x-15 to x+14 and from y-14 to y+13, or the array
           // lookup throws.
-          for(j=nStartY,nCol=0;j < nStartY + 28;nCol++,j++)
+          for(j=nStartY,nRow=0;j < nStartY + 28;nRow++,j++)
             {
-            // In this loop nRow counts columns (the screen X) and nCol counts rows (the screen Y).
-            // Tile (nRow=3, nCol=5) is drawn at pixel (60,100).
-            imagePoint.X = nRow * 20;
-            imagePoint.Y = nCol * 20;
+            // In this loop nCol counts columns (the screen X) and nRow counts rows (the screen Y).
+            // Tile (nCol=3, nRow=5) is drawn at pixel (60,100).
+            imagePoint.X = nCol * 20;
+            imagePoint.Y = nRow * 20;
 
-            downloadRect.X = nRow * 20;
-            downloadRect.Y = nCol * 20;
+            downloadRect.X = nCol * 20;
+            downloadRect.Y = nRow * 20;
 
             //Load Tiles from Map.
 
@@ -436,8 +436,8 @@ using LOA;
               }
             }
 
-            // nRow only advances in the outer loop, once per map column.
-            nRow++;
+            // nCol only advances in the outer loop, once per map column.
+            nCol++;
           }
 
         //Calculate too see if Town NPCs are within gui bounds.
@@ -862,8 +862,8 @@ using LOA;
             // that shifts into this slot is skipped until the next frame.
             if (!((MonsterParty)m_MonsterPartiesToDrawOnScreenArray[nLengthIterator]).p_IsDead)
               {
-              int nStartOfViewX = ((MonsterParty)m_MonsterPartiesToDrawOnScreenArray[nLengthIterator]).m_MonsterPartyPos.X - nStartX;
-              int nStartOfViewY = ((MonsterParty)m_MonsterPartiesToDrawOnScreenArray[nLengthIterator]).m_MonsterPartyPos.Y - nStartY;
+              int nMonsterColInView = ((MonsterParty)m_MonsterPartiesToDrawOnScreenArray[nLengthIterator]).m_MonsterPartyPos.X - nStartX;
+              int nMonsterRowInView = ((MonsterParty)m_MonsterPartiesToDrawOnScreenArray[nLengthIterator]).m_MonsterPartyPos.Y - nStartY;
 
               imageRect.X = 120;
               imageRect.Y = 106;
@@ -871,8 +871,8 @@ using LOA;
               imageRect.Height = 20;
 
               //draw from upper left corner
-              imagePoint.X=  nStartOfViewX * 20;
-              imagePoint.Y = nStartOfViewY * 20;
+              imagePoint.X=  nMonsterColInView * 20;
+              imagePoint.Y = nMonsterRowInView * 20;
 
               globalBitmaps.sWORLD_TILES.Draw(imageSprite, imageRect, imagePoint);
             }
@@ -939,10 +939,9 @@ using LOA;
       imagePoint.Y = 280.0f; //location on screen to draw position y
         
       // Facing values outside 1..4 draw no party sprite this frame.
-      iIndexToUse = m_DirectionFacing;
-      switch (iIndexToUse)  //change
+      switch (m_DirectionFacing)  //change
       {
-        case 1: //up
+        case (int)Globals.DIRECTION.NORTH:
           // In town a walking sprite is used, and on the world map a horseback sprite is used. On
           // horseback, down reuses the up image 5, and in town left and right reuse the down image
           // 30.
@@ -955,7 +954,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[5]).m_SourceRect, 
               imagePoint); //horseback up
         break;
-        case 2: //down
+        case (int)Globals.DIRECTION.SOUTH:
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
@@ -965,7 +964,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[5]).m_SourceRect, 
               imagePoint); //horseback
         break;
-        case 3: //left end orientation
+        case (int)Globals.DIRECTION.EAST:
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
@@ -975,7 +974,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[3]).m_SourceRect, 
               imagePoint); //horseback left
         break;
-        case 4: //right end orientation
+        case (int)Globals.DIRECTION.WEST:
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
@@ -990,15 +989,15 @@ using LOA;
       #endregion
 
       #region --Draw Charcter Portraits--
-      // This is used as a pixel offset, not a frame count. Each portrait is 96 pixels below the
-      // previous one, starting at Y 108, so slots are at 108, 204, 300 and 396.
-      nCurrentFrame = 0;
+      // Each portrait is 96 pixels below the previous one, starting at Y 108, so slots are at 108,
+      // 204, 300 and 396.
+      nPortraitOffsetY = 0;
 
       foreach(Character characterToDraw in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty)
         {
         imagePoint.X = 722.0f; //location on screen to draw position x
 
-        imagePoint.Y =  108 + nCurrentFrame;            //location on screen to draw position y
+        imagePoint.Y =  108 + nPortraitOffsetY;            //location on screen to draw position y
 
         if (!characterToDraw.p_IsDead)
           {
@@ -1016,7 +1015,7 @@ using LOA;
           }
 
         globalBitmaps.sCHARACTER_PORTRAITS.Draw(imageSprite, imageRect, imagePoint);
-        nCurrentFrame += 96;
+        nPortraitOffsetY += 96;
         }
 
       #endregion
@@ -1470,7 +1469,7 @@ using LOA;
       #region --Draw Side GUI Below So It Is On Top--
 
       // This is a pixel offset in steps of 96, the same slot layout as the map-mode portraits.
-      int nListIterator = 0;
+      int nCombatPortraitOffsetY = 0;
 
       imageRect.Width = 66; //width of character portraits.
       imageRect.Height = 66; //height of character portraits.
@@ -1479,7 +1478,7 @@ using LOA;
 
       foreach (Character charactersToDraw in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty)
         {
-        imagePoint.Y = 108 + (nListIterator); //location on screen to draw position y
+        imagePoint.Y = 108 + (nCombatPortraitOffsetY); //location on screen to draw position y
         if (!charactersToDraw.p_IsDead)
           {
           imageRect.X = charactersToDraw.p_CharacterPortraitLocationX;
@@ -1493,7 +1492,7 @@ using LOA;
           }
 
         globalBitmaps.sCHARACTER_PORTRAITS.Draw(imageSprite, imageRect, imagePoint);
-        nListIterator += 96;
+        nCombatPortraitOffsetY += 96;
         }
       #endregion
 
@@ -1550,7 +1549,7 @@ using LOA;
 
         // This moves the missile one step and returns true when it arrives. After that the hit is
         // resolved once, and both flags are cleared whether or not any combatant's letter matched.
-        bStatus = globalBitmaps.sMissile.UpdatePosition();
+        bMissileArrived = globalBitmaps.sMissile.UpdatePosition();
 
         imagePoint.X = globalBitmaps.sMissile.m_Position.X; //location on screen to draw position x
         imagePoint.Y = globalBitmaps.sMissile.m_Position.Y; //location on screen to draw position y
@@ -1563,7 +1562,7 @@ using LOA;
         imageRect.Width = 15;
         imageRect.Height = 15;
 
-        if (bStatus)
+        if (bMissileArrived)
           {
           InitializeGame.Log("Missile hit target!");
           for (int iter = 0;iter < m_AllCombatants.Count;iter++)
@@ -1584,8 +1583,8 @@ using LOA;
                   {
                   // A random index picks a death sound. An empty m_SoundDead list makes Next
                   // return 0, and the indexer then throws.
-                  int nSoundCount = Globals.rng.Next(((BaseCharacter)m_AllCombatants[iter]).m_SoundDead.Count);
-                  string szSoundID = ((BaseCharacter)m_AllCombatants[iter]).m_SoundDead[nSoundCount].ToString();
+                  int nSoundIndex = Globals.rng.Next(((BaseCharacter)m_AllCombatants[iter]).m_SoundDead.Count);
+                  string szSoundID = ((BaseCharacter)m_AllCombatants[iter]).m_SoundDead[nSoundIndex].ToString();
 
                   LOA.LOA.PlaySoundFromMemory(SndDevice, "LOA.SoundData.Death." + szSoundID, Globals.g_volSndEfx, Globals.g_bPlaySound);
                   }
