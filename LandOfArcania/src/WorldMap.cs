@@ -74,7 +74,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 			for( int j=0; j<1000; j++ )
 			{
 				Globals.m_CurrentMap[i,j] = '\0';
-				Globals.m_CurrentHotSpots[i,j] = '\u0001';
+				Globals.m_CurrentHotSpots[i,j] = GlobalTiles.HS_WALKABLE;
 			}
 		}
 
@@ -102,11 +102,11 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				}
 				
 				// Runs after the 50x50 copy so the town's hotspot data cannot overwrite it. Each
-				// NPC's square gets hotspot '\0', and every m_LocInTown must lie inside the
+				// NPC's square gets hotspot HS_WALL, and every m_LocInTown must lie inside the
 				// 1000x1000 grid or the indexer throws.
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				break ;
@@ -124,7 +124,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				break ;
@@ -142,7 +142,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				break	;
@@ -160,7 +160,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				break	;
 				
@@ -177,7 +177,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				for( int i=0; i<1000; i++ )
@@ -203,7 +203,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 
 				break	;
@@ -220,7 +220,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				}
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				break	;
@@ -238,7 +238,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 				
 				foreach( NPC_INFO ThisNPC in ThisTown.m_NPC_InTown )
 				{
-					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = '\0' ;
+					Globals.m_CurrentHotSpots[ThisNPC.m_LocInTown.X,ThisNPC.m_LocInTown.Y] = GlobalTiles.HS_WALL ;
 				} 
 				
 				break ;
@@ -337,7 +337,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 			for( int y = 0 ; y<1000 ; y++ )
 			{
 				Globals.m_CurrentMap[x,y] = '\0' ;
-				Globals.m_CurrentHotSpots[x,y] = '\u0001' ;
+				Globals.m_CurrentHotSpots[x,y] = GlobalTiles.HS_WALKABLE ;
 			}
 		}
 
@@ -470,9 +470,7 @@ public partial class WorldMap : System.Windows.Forms.Form {
 	/// </summary>
 	private void Draw2DText( string text, int x, int y, System.Drawing.Color c, int size )
 	{
-		int SizeIndex = size ;
-			
-		switch(SizeIndex)
+		switch(size)
 		{
 			case 0	:
 				font.DrawText(imageSprite, text, new Rectangle(x, y, this.Width, this.Height), DrawTextFormat.WordBreak | DrawTextFormat.ExpandTabs | DrawTextFormat.NoClip, c);
