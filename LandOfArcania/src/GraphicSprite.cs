@@ -53,10 +53,10 @@ class GraphicSprite
 	{
         // Shifting by half a pixel lines texel centres up with pixel centres in Direct3D 9
         // pretransformed vertices, so Point-filtered tiles don't blur or shift one texel.
-        float dupXCoord = locationOnScreen.X - 0.5f;
-        float dupYCoord = locationOnScreen.Y - 0.5f;
-        float XCoordCorner2 = dupXCoord + sourceRect.Width;
-        float YCoordCorner2 = dupYCoord + sourceRect.Height;
+        float XCoordCorner1 = locationOnScreen.X - 0.5f;
+        float YCoordCorner1 = locationOnScreen.Y - 0.5f;
+        float XCoordCorner2 = XCoordCorner1 + sourceRect.Width;
+        float YCoordCorner2 = YCoordCorner1 + sourceRect.Height;
 
         // UVs are the source rectangle divided by the texture size; a 32-pixel tile at x=64 in a
         // 256-wide sheet spans u 0.25 to 0.375. m_TextureSize must be non-zero.
@@ -84,9 +84,9 @@ class GraphicSprite
                              // a two-triangle strip needs; reordering it twists the quad.
                              CustomVertex.TransformedColoredTextured[] verts = new CustomVertex.TransformedColoredTextured[]
 				{
-                    new CustomVertex.TransformedColoredTextured(dupXCoord, dupYCoord, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner1u, Corner1v),
-                    new CustomVertex.TransformedColoredTextured(XCoordCorner2, dupYCoord, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner2u, Corner1v),
-                    new CustomVertex.TransformedColoredTextured(dupXCoord, YCoordCorner2, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner1u, Corner2v),
+                    new CustomVertex.TransformedColoredTextured(XCoordCorner1, YCoordCorner1, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner1u, Corner1v),
+                    new CustomVertex.TransformedColoredTextured(XCoordCorner2, YCoordCorner1, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner2u, Corner1v),
+                    new CustomVertex.TransformedColoredTextured(XCoordCorner1, YCoordCorner2, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner1u, Corner2v),
                     new CustomVertex.TransformedColoredTextured(XCoordCorner2, YCoordCorner2, 0, 1, Color.FromArgb(255,255,255).ToArgb(), Corner2u, Corner2v),
 				};
         

@@ -439,12 +439,12 @@ public class TILE
 		m_CharHotSpotValue = HotSpot;
 		m_PointValue = PointValue;
 		//create the image
-		Rectangle tl =new Rectangle(m_PointValue, new Size(20,20));
-		m_SourceRect = tl;
+		Rectangle sourceRect =new Rectangle(m_PointValue, new Size(20,20));
+		m_SourceRect = sourceRect;
 
-		// Each tile owns a separate bitmap cut in the sheet's pixel format, so making one tile
+		// Each tile owns a separate bitmap cut in GlobalBitmaps.g_pf, so making one tile
 		// transparent leaves the sheet and the other tiles unchanged.
-		m_TileImage = GlobalBitmaps.WORLD_TILES.Clone(tl, GlobalBitmaps.g_pf);
+		m_TileImage = GlobalBitmaps.WORLD_TILES.Clone(sourceRect, GlobalBitmaps.g_pf);
 
 		// The transparency is applied once, after the cut, so it changes only this tile's copy.
 		if(bTransparent)
