@@ -16,11 +16,9 @@ namespace LOA{
 			//Note: This executes only when a bitmap is selected: Therfore, its not 
 			//      kept in memeory.
 			Stream str;
-			Image img;
 			// The name must be the full manifest resource name.
 			str = this.GetType().Assembly.GetManifestResourceStream(resBitmapName);
-			img=Image.FromStream(str);
-			return (Bitmap)img;
+			return (Bitmap)Image.FromStream(str);
 		}
 
 		public static void PlaySoundFromMemory(Device device, string ResName, int Volume, bool bSoundOn)
