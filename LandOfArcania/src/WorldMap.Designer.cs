@@ -15,7 +15,7 @@
 
         //Monster Party Info
         bool m_IsMonsterPartyScout = false;
-        int foo = 0;
+        int m_SkipNextKeyUp = 0;
         bool bHandleKeyUp = false;
         readonly ArrayList g_TownPoints = new ArrayList();
         int m_TotalExperince = 0;
@@ -75,7 +75,7 @@
         Timer m_BlinkActiveCharacterTimer = null;
         Timer m_PortraitSpellTimer = null;
 
-        int m_CharacterMovements = 0; //NOT USED ANYMOR...how many times the player clicks per movement
+        int m_CharacterMovements = 0; //How many steps the active combatant has taken this turn
         ArrayList m_AllCombatants = null; //Object reference list for determining who gets to take an action
         int m_AllCombatantsIterator = 0; //Keeps track of which combatant is going to take an action
         Stack m_path_nodes = null;
@@ -658,8 +658,8 @@
             }
 
             //Were we called from the keydown event?  If so get out of here but don't reset handlers.
-            if (bHandleKeyUp && foo == 1) {
-                foo = 0;
+            if (bHandleKeyUp && m_SkipNextKeyUp == 1) {
+                m_SkipNextKeyUp = 0;
                 return;
             }
 
@@ -669,7 +669,7 @@
                     if (!bHandleKeyUp) {
                         InitializeGame.Log("Slow Down! Monsters or Hotspots on Screen.");
                         bHandleKeyUp = true;
-                        foo = 1;
+                        m_SkipNextKeyUp = 1;
                         KeyDown -= WorldMap_KeyDown;
                         KeyUp += WorldMap_KeyDown;
                     }
@@ -824,8 +824,8 @@
                 case 13://Hot Spot! cabin/tunnels/ghaol/enter from
                     int HotSpotValue = CabinAndHotSpot.BumpedIntoID;
                     InitializeGame.Log("***INFO: Stepping on CabinAndHotSpot: " + HotSpotValue);
-                    CabinAndHotSpot temp = Globals.ReturnCabinAndHotSpotFromInt(CabinAndHotSpot.BumpedIntoID);
-                    int EnterTownValue = temp.ExecuteCabinOrHotSpot(CabinAndHotSpot.BumpedIntoID);
+                    CabinAndHotSpot cabinOrHotSpot = Globals.ReturnCabinAndHotSpotFromInt(CabinAndHotSpot.BumpedIntoID);
+                    int EnterTownValue = cabinOrHotSpot.ExecuteCabinOrHotSpot(CabinAndHotSpot.BumpedIntoID);
 
                     if (EnterTownValue == 1) {
                         //You are Entering a new Town!
@@ -956,7 +956,7 @@
         }
 
         private int ReturnMonsterPartyID(int MoveDir) {
-            int tempCount = 0;
+            int partyIndex = 0;
             int desiredX = ((PartyOfCharacters)Globals.g_CharacterParty[0]).m_PartyPosition.X; //Desired X Value
             int desiredY = ((PartyOfCharacters)Globals.g_CharacterParty[0]).m_PartyPosition.Y; //Desired Y Value
 
@@ -977,9 +977,9 @@
 
             foreach (MonsterParty party in Globals.g_GlobalMonsterPartyList) {
                 if (desiredX == party.m_MonsterPartyPos.X && desiredY == party.m_MonsterPartyPos.Y && !party.p_IsDead) {
-                    return tempCount;
+                    return partyIndex;
                 }
-                tempCount++;
+                partyIndex++;
             }
 
             InitializeGame.Log("***Error: ReturnMonsterPartyID could not find monster party!");

@@ -198,13 +198,10 @@ public partial class WorldMap : Form
 
             // The first two decimal digits of Globals.SpellID select the spell, so SpellID must
             // have at least two digits. For example 23 gives (2, 3).
-            string byte1 = Globals.SpellID.ToString()[0].ToString();
-            string byte2 = Globals.SpellID.ToString()[1].ToString();
+            int spellLevel = Int32.Parse(Globals.SpellID.ToString()[0].ToString());
+            int spellIDInLevel = Int32.Parse(Globals.SpellID.ToString()[1].ToString());
 
-            int Byte1 = Int32.Parse(byte1);
-            int Byte2 = Int32.Parse(byte2);
-
-            MagicSpell spell = Globals.ReturnMagicSpell(Byte1, Byte2);
+            MagicSpell spell = Globals.ReturnMagicSpell(spellLevel, spellIDInLevel);
             m_MagicSpell = spell;
 
             if (spell.ID == -1)
@@ -404,13 +401,10 @@ public partial class WorldMap : Form
 
         // Same two-digit split as in LaunchCastSpellWindow; it must stay in step with how SpellID
         // is encoded there.
-        string byte1 = Globals.SpellID.ToString()[0].ToString();
-        string byte2 = Globals.SpellID.ToString()[1].ToString();
+        int spellLevel = Int32.Parse(Globals.SpellID.ToString()[0].ToString());
+        int spellIDInLevel = Int32.Parse(Globals.SpellID.ToString()[1].ToString());
 
-        int Byte1 = Int32.Parse(byte1);
-        int Byte2 = Int32.Parse(byte2);
-
-        MagicSpell Spell = Globals.ReturnMagicSpell(Byte1, Byte2);
+        MagicSpell Spell = Globals.ReturnMagicSpell(spellLevel, spellIDInLevel);
         if (didCastWork)
         {
             LOA.LOA.PlaySoundFromMemory(SndDevice, "LOA.SoundData.Magic." + Spell.soundFile, Globals.g_volSndEfx, Globals.g_bPlaySound);

@@ -68,11 +68,11 @@ public partial class WorldMap : Form
     public void CombatTimer_Tick(Object sender, EventArgs eArgs)
     {
         // Used to to control the speed of the "animation" that goes during combat.
-        int tempTime = ArcaniaTime.returnElapsedTimeFromStartCall();
+        int elapsedTime = ArcaniaTime.returnElapsedTimeFromStartCall();
         // Returning early while under 100 ms keeps the moved sprite on screen until the pause runs
         // out.
-        if (tempTime < 100 && ArcaniaTime.bStarted) return;
-        else if (tempTime >= 100 && ArcaniaTime.bStarted)
+        if (elapsedTime < 100 && ArcaniaTime.bStarted) return;
+        else if (elapsedTime >= 100 && ArcaniaTime.bStarted)
         {
             ArcaniaTime.bStarted = false;
             ((BaseCharacter)m_AllCombatants[m_AllCombatantsIterator]).p_FightingPosY = m_OriginalLocationInCombat.Y;
@@ -215,11 +215,11 @@ public partial class WorldMap : Form
             UpdateActivePlayerHighlightName(false);
 
             // Used to to control the speed of the "animation" that goes during combat.
-            tempTime = ArcaniaTime.returnElapsedTimeFromStartCall();
+            elapsedTime = ArcaniaTime.returnElapsedTimeFromStartCall();
             // A living player character is allowed about 1000 ms before the turn is closed out.
             // The start flag has to be set for that close-out to run.
-            if (tempTime < 1000 && !ArcaniaTime.bStarted) return;
-            else if (tempTime > 1000 && ArcaniaTime.bStarted)
+            if (elapsedTime < 1000 && !ArcaniaTime.bStarted) return;
+            else if (elapsedTime > 1000 && ArcaniaTime.bStarted)
             {
                 ((BaseCharacter)m_AllCombatants[m_AllCombatantsIterator]).p_FightingPosY = m_OriginalLocationInCombat.Y;
                 ((BaseCharacter)m_AllCombatants[m_AllCombatantsIterator]).p_FightingPosX = m_OriginalLocationInCombat.X;
@@ -937,15 +937,15 @@ public partial class WorldMap : Form
         
         if (m_TownNameYouAreIn.Equals("White Wall") && ((PartyOfCharacters)Globals.g_CharacterParty[0]).IsQuestCompleted(2))
         {
-            int temp = -1;
+            int indexToRemove = -1;
             for (int i = 0; i < currentTown.m_NPC_InTown.Count; i++)
             {
                 if (((NPC_INFO)currentTown.m_NPC_InTown[i]).m_CharID == '&')
-                    temp = i;
+                    indexToRemove = i;
             }
 
-            if (temp != -1)
-                currentTown.m_NPC_InTown.RemoveAt(temp);
+            if (indexToRemove != -1)
+                currentTown.m_NPC_InTown.RemoveAt(indexToRemove);
 
             m_NPCIDsToDraw.Clear();
             foreach (NPC_INFO n in currentTown.m_NPC_InTown)
