@@ -822,8 +822,7 @@
                     demoPopUp.ShowDialog();
                     break;
                 case 13://Hot Spot! cabin/tunnels/ghaol/enter from
-                    int HotSpotValue = CabinAndHotSpot.BumpedIntoID;
-                    InitializeGame.Log("***INFO: Stepping on CabinAndHotSpot: " + HotSpotValue);
+                    InitializeGame.Log("***INFO: Stepping on CabinAndHotSpot: " + CabinAndHotSpot.BumpedIntoID);
                     CabinAndHotSpot cabinOrHotSpot = Globals.ReturnCabinAndHotSpotFromInt(CabinAndHotSpot.BumpedIntoID);
                     int EnterTownValue = cabinOrHotSpot.ExecuteCabinOrHotSpot(CabinAndHotSpot.BumpedIntoID);
 

@@ -284,23 +284,23 @@ public partial class WorldMap : Form {
         this.KeyDown -= new System.Windows.Forms.KeyEventHandler(this.WorldMap_KeyDown);
         this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.CombatForm_KeyUp);
 
-        ((Control)GoldLabel).Hide();
-        ((Control)FoodLabel).Hide();
-        ((Control)TimeLabel).Hide();
-        ((Control)CampButton).Hide();
-        ((Control)CharacterPosButton01).Hide();
-        ((Control)CharacterPosButton02).Hide();
-        ((Control)CharacterPosButton03).Hide();
-        ((Control)CharacterPosButton04).Hide();
-        ((Control)EnterCodeButton).Hide();
-        ((Control)InventoryButton01).Hide();
-        ((Control)InventoryButton02).Hide();
-        ((Control)InventoryButton03).Hide();
-        ((Control)InventoryButton04).Hide();
-        ((Control)CharacterCastSpell01).Hide();
-        ((Control)CharacterCastSpell02).Hide();
-        ((Control)CharacterCastSpell03).Hide();
-        ((Control)CharacterCastSpell04).Hide();
+        GoldLabel.Hide();
+        FoodLabel.Hide();
+        TimeLabel.Hide();
+        CampButton.Hide();
+        CharacterPosButton01.Hide();
+        CharacterPosButton02.Hide();
+        CharacterPosButton03.Hide();
+        CharacterPosButton04.Hide();
+        EnterCodeButton.Hide();
+        InventoryButton01.Hide();
+        InventoryButton02.Hide();
+        InventoryButton03.Hide();
+        InventoryButton04.Hide();
+        CharacterCastSpell01.Hide();
+        CharacterCastSpell02.Hide();
+        CharacterCastSpell03.Hide();
+        CharacterCastSpell04.Hide();
 
         // Start the timers last, once every list and control is ready for the first tick.
         m_CombatTimer.Start();
@@ -336,25 +336,25 @@ public partial class WorldMap : Form {
         this.CombatInventoryButton.Hide();
         
         // Show the GUI Controls
-        ((Control)GoldLabel).Show();
-        ((Control)FoodLabel).Show();
+        GoldLabel.Show();
+        FoodLabel.Show();
         // Show Enter Code because the button is just to mimic what Worldmap would look like.
         // Normally it would pop, but in combat it never pops up
-        ((Control)EnterCodeButton).Show(); 
-        ((Control)CampButton).Show();
-        ((Control)TimeLabel).Show();
-        ((Control)CharacterPosButton01).Show();
-        ((Control)CharacterPosButton02).Show();
-        ((Control)CharacterPosButton03).Show();
-        ((Control)CharacterPosButton04).Show();
-        ((Control)InventoryButton01).Show();
-        ((Control)InventoryButton02).Show();
-        ((Control)InventoryButton03).Show();
-        ((Control)InventoryButton04).Show();
-        ((Control)CharacterCastSpell01).Show();
-        ((Control)CharacterCastSpell02).Show();
-        ((Control)CharacterCastSpell03).Show();
-        ((Control)CharacterCastSpell04).Show();
+        EnterCodeButton.Show(); 
+        CampButton.Show();
+        TimeLabel.Show();
+        CharacterPosButton01.Show();
+        CharacterPosButton02.Show();
+        CharacterPosButton03.Show();
+        CharacterPosButton04.Show();
+        InventoryButton01.Show();
+        InventoryButton02.Show();
+        InventoryButton03.Show();
+        InventoryButton04.Show();
+        CharacterCastSpell01.Show();
+        CharacterCastSpell02.Show();
+        CharacterCastSpell03.Show();
+        CharacterCastSpell04.Show();
 
         // Remove any bless prosecuded from Armu
         foreach (Character c in ((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty) {
@@ -692,13 +692,13 @@ public partial class WorldMap : Form {
 			Thread.Sleep(100);
 			// The horizontal step is taken before the vertical one. Each call moves one axis by
 			// 25.
-			if(Goal.X < (int)cur.X) { // 3
+			if(Goal.X < cur.X) { // 3
 				PerformAction( (int)Directions.left );
-			}else if(Goal.X > (int)cur.X) { // 4
+			}else if(Goal.X > cur.X) { // 4
 				PerformAction( (int)Directions.right );
-			} else if (Goal.Y > (int)cur.Y) { // 2
+			} else if (Goal.Y > cur.Y) { // 2
 				PerformAction( (int)Directions.down );
-			} else if (Goal.Y < (int)cur.Y) { // 1
+			} else if (Goal.Y < cur.Y) { // 1
 				PerformAction( (int)Directions.up );
 			} else {
 				InitializeGame.Log("Error in finding which way monster should go");

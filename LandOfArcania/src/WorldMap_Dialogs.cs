@@ -474,7 +474,7 @@ public partial class WorldMap : Form
         // Dead members get a greyed tile cut from WORLD_TILES and a disabled inventory button.
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead)
         {
-            InventoryButton01.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
+            InventoryButton01.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
             InventoryButton01.Enabled = false;
         }
         else
@@ -486,7 +486,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead)
         {
             InventoryButton02.Enabled = false;
-            InventoryButton02.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
+            InventoryButton02.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -497,7 +497,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead)
         {
             InventoryButton03.Enabled = false;
-            InventoryButton03.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
+            InventoryButton03.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -508,7 +508,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead)
         {
             InventoryButton04.Enabled = false;
-            InventoryButton04.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
+            InventoryButton04.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 316), InventoryButton01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -520,7 +520,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_CurrentMagicPoints <= 0 || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead)
         {
             CharacterCastSpell01.Enabled = false;
-            CharacterCastSpell01.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+            CharacterCastSpell01.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -531,7 +531,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_CurrentMagicPoints <= 0 || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead)
         {
             CharacterCastSpell02.Enabled = false;
-            CharacterCastSpell02.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+            CharacterCastSpell02.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -542,7 +542,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_CurrentMagicPoints <= 0 || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead)
         {
             CharacterCastSpell03.Enabled = false;
-            CharacterCastSpell03.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+            CharacterCastSpell03.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
         }
         else
         {
@@ -553,7 +553,7 @@ public partial class WorldMap : Form
         if (((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_CurrentMagicPoints <= 0 || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead)
         {
             CharacterCastSpell04.Enabled = false;
-            CharacterCastSpell04.BackgroundImage = (Image)m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
+            CharacterCastSpell04.BackgroundImage = m_GuiPos.WORLD_TILES.Clone(new Rectangle(new Point(272, 345), CharacterCastSpell01.Size), GlobalBitmaps.g_pf);
         }
         else
         {

@@ -529,7 +529,7 @@ public partial class WorldMap : Form
         // Clear the currentCombatObstaclesAL
         Globals.g_CurrentCombatObstacles.Clear();
 
-        // Grab x elements for a temp arraylist.
+        // How many obstacles of each kind to add.
         int MaxTrees = 0;
         int MaxBoulders = 0;
         int MaxMarsh = 0;
@@ -565,8 +565,6 @@ public partial class WorldMap : Form
                 break;
         }
         
-        ArrayList temp = new ArrayList();
-
         // Add Trees
         for (int i = 0; i < MaxTrees; i++)
         {
