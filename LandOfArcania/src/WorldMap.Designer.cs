@@ -868,7 +868,7 @@
                     break;
                 case 4:
                     //Enter "White Wall"
-                    if (DirectionOfMovement != 1) {
+                    if (DirectionOfMovement != (int)Globals.DIRECTION.NORTH) {
                         //You can only enter while going north
                         PopUp popUp = new PopUp("You cannot enter from this direction.  You must find another way to enter this place.", "Cannot enter from here.", false);
                         popUp.ShowDialog();
@@ -911,7 +911,7 @@
                     break;
                 case 9:
                     //Krovia
-                    if (DirectionOfMovement != 1) {
+                    if (DirectionOfMovement != (int)Globals.DIRECTION.NORTH) {
                         PopUp popUp = new PopUp("You cannot enter from this direction.  You must find another way to enter this place.", "Cannot enter from here.", false);
                         popUp.ShowDialog();
                     } else {
@@ -928,7 +928,7 @@
                     break;
                 case 11:
                     //Stonehold
-                    if (DirectionOfMovement != 1) {
+                    if (DirectionOfMovement != (int)Globals.DIRECTION.NORTH) {
                         PopUp popUp = new PopUp("You cannot enter from this direction.  You must find another way to enter this place.", "Cannot enter from here.", false);
                         popUp.ShowDialog();
                     } else {
@@ -960,16 +960,16 @@
             int desiredY = ((PartyOfCharacters)Globals.g_CharacterParty[0]).m_PartyPosition.Y; //Desired Y Value
 
             switch (MoveDir) {
-                case 1:
+                case (int)Globals.DIRECTION.NORTH:
                     desiredY += -1;
                     break;
-                case 2:
+                case (int)Globals.DIRECTION.SOUTH:
                     desiredY++;
                     break;
-                case 4:
+                case (int)Globals.DIRECTION.WEST:
                     desiredX += -1;
                     break;
-                case 3:
+                case (int)Globals.DIRECTION.EAST:
                     desiredX++;
                     break;
             }
@@ -996,24 +996,24 @@
             int DesiredY = 0;
 
             switch (DesiredDirection) {
-                case 1:
+                case (int)Globals.DIRECTION.NORTH:
                     //All directions...check location of desired destination
                     DesiredX = currX;
                     DesiredY = currY - 1;
                     break;
-                case 2: //Down
+                case (int)Globals.DIRECTION.SOUTH: //Down
                     DesiredX = currX;
                     DesiredY = currY + 1;
                     break;
-                case 3: //Right
+                case (int)Globals.DIRECTION.EAST: //Right
                     DesiredX = currX + 1;
                     DesiredY = currY;
                     break;
-                case 4: //Left
+                case (int)Globals.DIRECTION.WEST: //Left
                     DesiredX = currX - 1;
                     DesiredY = currY;
                     break;
-                case 0:
+                case Globals.WORLD_ACTIONS.NONE:
                     DesiredX = currX;
                     DesiredY = currY;
                     break;
@@ -1080,14 +1080,14 @@
 
                 if (m_TownNameYouAreIn.Equals("Haven") && DesiredX == 38 && DesiredY == 32) {
                     //Toll spot
-                    if (DesiredDirection == 3) {
+                    if (DesiredDirection == (int)Globals.DIRECTION.EAST) {
                         InitializeGame.Log("You are on the tax spot going to the east.");
                         PopUp hGuardWindow = new PopUp("A checkpoint of guards stop you.  They say it is free to cross this bridge if you are going east, but to come back it would cost 300 gold.  Are you sure you want to continue?", "Haven Guards", true);
                         DialogResult goThroughHavenGates = hGuardWindow.ShowDialog();
                         if (goThroughHavenGates == DialogResult.No) {
                             return 0;
                         }
-                    } else if (DesiredDirection == 4) {
+                    } else if (DesiredDirection == (int)Globals.DIRECTION.WEST) {
                         InitializeGame.Log("You are on the tax spot going to the west.");
                         PopUp hGuardWindow = new PopUp("A checkpoint of guards stop you.  You must pay 300 gold to cross this bridge.  Are you sure you want to pay 300 gold to cross?", "Haven Guards", true);
                         DialogResult goThroughHavenGates = hGuardWindow.ShowDialog();

@@ -481,7 +481,7 @@ public partial class WorldMap : Form {
                             Point targetMonsterLocation = new Point(BC.p_FightingPosX, BC.p_FightingPosY);
                             // If no adjacent position matches, the direction stays 1 (up) and the
                             // error is logged.
-                            int MoveDir = 1;
+                            int MoveDir = (int)Directions.up;
 
                             // Tiles are 25 apart and characters are 50 apart. Up means the
                             // attacker is 50 below the target and within 25 of it sideways. The
@@ -489,19 +489,19 @@ public partial class WorldMap : Form {
                             if ((thisCombatantLocation.X == targetMonsterLocation.X) && (thisCombatantLocation.Y == (targetMonsterLocation.Y + 50))
                             || (thisCombatantLocation.X == targetMonsterLocation.X + 25) && (thisCombatantLocation.Y == (targetMonsterLocation.Y + 50))
                             || (thisCombatantLocation.X == targetMonsterLocation.X - 25) && (thisCombatantLocation.Y == (targetMonsterLocation.Y + 50))) {
-                                MoveDir = 1;
+                                MoveDir = (int)Directions.up;
                             } else if ((thisCombatantLocation.X == targetMonsterLocation.X) && (thisCombatantLocation.Y == (targetMonsterLocation.Y - 50))
                             || (thisCombatantLocation.X == targetMonsterLocation.X + 25) && (thisCombatantLocation.Y == (targetMonsterLocation.Y - 50))
                             || (thisCombatantLocation.X == targetMonsterLocation.X - 25) && (thisCombatantLocation.Y == (targetMonsterLocation.Y - 50))) {
-                                MoveDir = 2;
+                                MoveDir = (int)Directions.down;
                             } else if ((thisCombatantLocation.Y == targetMonsterLocation.Y) && (thisCombatantLocation.X == (targetMonsterLocation.X - 50))
                             || (thisCombatantLocation.Y == targetMonsterLocation.Y + 25) && (thisCombatantLocation.X == (targetMonsterLocation.X - 50))
                             || (thisCombatantLocation.Y == targetMonsterLocation.Y - 25) && (thisCombatantLocation.X == (targetMonsterLocation.X - 50))) {
-                                MoveDir = 4;
+                                MoveDir = (int)Directions.right;
                             } else if ((thisCombatantLocation.Y == targetMonsterLocation.Y) && (thisCombatantLocation.X == (targetMonsterLocation.X + 50))
                             || (thisCombatantLocation.Y == targetMonsterLocation.Y + 25) && (thisCombatantLocation.X == (targetMonsterLocation.X + 50))
                             || (thisCombatantLocation.Y == targetMonsterLocation.Y - 25) && (thisCombatantLocation.X == (targetMonsterLocation.X + 50))) {
-                                MoveDir = 3;
+                                MoveDir = (int)Directions.left;
                             } else {
                                 InitializeGame.Log("***Error: Don't know which direction to move!");
                             }
@@ -540,23 +540,23 @@ public partial class WorldMap : Form {
 						this.IncrementAllCombatantsIterator();
 						break; }
 				case Keys.Right:{
-						PerformAction(4);
+						PerformAction((int)Directions.right);
 						// Check for End of Players' Turn
 						CheckIfCharactersMoveIsOver();
 						break; }
 				case Keys.Left:{ 
 
-						PerformAction(3);
+						PerformAction((int)Directions.left);
 						// Check for End of Players' Turn
 						CheckIfCharactersMoveIsOver();
 						break; }
 				case Keys.Down:{ 
-						PerformAction(2);
+						PerformAction((int)Directions.down);
 						// Check for End of Players' Turn
 						CheckIfCharactersMoveIsOver();
 						break; }
 				case Keys.Up:{ 
-						PerformAction(1);
+						PerformAction((int)Directions.up);
 						// Check for End of Players' Turn
 						CheckIfCharactersMoveIsOver();
 						break; }
