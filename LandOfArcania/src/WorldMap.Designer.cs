@@ -20,7 +20,7 @@
         readonly ArrayList g_TownPoints = new ArrayList();
         int m_TotalExperince = 0;
         int m_MonsterMoves = 0;
-        int m_TempDirectionOfMovement = 0;
+        int m_CabinCombatMoveDirection = 0;
         ArrayList m_NPCIDsToDraw = new ArrayList();
         bool bGaveFoodWarning = false;
 
@@ -832,7 +832,7 @@
                         return 0;
                     } else if (CabinAndHotSpot.g_CabinHotSpotCombat == true) {
                         InitCombat(Globals.ReturnMonsterPartyToFightFromName(CabinAndHotSpot.g_CabinHotSpotMonsterName), CabinAndHotSpot.g_CabinHotSpotIsAmbush);
-                        m_TempDirectionOfMovement = DirectionOfMovement;
+                        m_CabinCombatMoveDirection = DirectionOfMovement;
                     } else if (CabinAndHotSpot.g_StepOnCabin == true) {
                         MoveWorldParty(DirectionOfMovement);
                     }

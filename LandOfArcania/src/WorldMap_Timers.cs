@@ -134,7 +134,7 @@ public partial class WorldMap : Form
                 
                 // If you stepped on the cabin let the treasure chest trigger event go, then move after you get the treasure.
                 if (CabinAndHotSpot.g_StepOnCabin)
-                    MoveWorldParty(m_TempDirectionOfMovement);
+                    MoveWorldParty(m_CabinCombatMoveDirection);
 
                 // A value of -1 means no quest is tied to this fight.
                 if (CabinAndHotSpot.g_QuestNumberCompletedAfterCombat != -1)
