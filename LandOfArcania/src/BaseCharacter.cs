@@ -294,17 +294,17 @@ return ReturnValue;
 			if(Roll <= 3 + this.m_CataclysmicRangeBonus)
 				{
 				InitializeGame.Log("::You Catastrophically Hit!!!");
-				return 1; //catastrophic
+				return (int)HIT_RESULT.HIT_CATACLYSMIC; //catastrophic
 				}
-			else if( Roll <= (double)ToHit && Roll > 3)
+			else if( Roll <= ToHit && Roll > 3)
 				{
 				InitializeGame.Log("::You Hit!");
-				return 0; //normal hit
+				return (int)HIT_RESULT.HIT_DAMAGE; //normal hit
 				}
 			else
 				{
 				InitializeGame.Log("::You Missed!");
-				return -1; //miss
+				return (int)HIT_RESULT.HIT_MISS; //miss
 				}
 			}
 
@@ -345,8 +345,8 @@ return ReturnValue;
 						ReturnObject.m_ElectricalDamage = (-1 * (double)ActiveWeapon.p_ElectricalDamageBonus);
 						ReturnObject.m_ColdDamage   = (-1 * (double)ActiveWeapon.p_ColdDamageBonus);
 
-					double ccombinedWeaponBmagicDamageBonus = ReturnObject.m_PierceDamage + ReturnObject.m_SlashDamage + ReturnObject.m_BluntDamamge + ReturnObject.m_FireDamage + ReturnObject.m_ElectricalDamage + ReturnObject.m_ColdDamage;
-					InitializeGame.Log("::Finally Delivering after Weapon Spectrum: " + ccombinedWeaponBmagicDamageBonus.ToString());
+					double FinalDamage = ReturnObject.m_PierceDamage + ReturnObject.m_SlashDamage + ReturnObject.m_BluntDamamge + ReturnObject.m_FireDamage + ReturnObject.m_ElectricalDamage + ReturnObject.m_ColdDamage;
+					InitializeGame.Log("::Finally Delivering after Weapon Spectrum: " + FinalDamage.ToString());
 				}
 
 			return ReturnObject;
