@@ -12,12 +12,12 @@ using Microsoft.DirectX.Direct3D;
 		{
 			Globals globals = new Globals();
 			// The roll is doubled before use, so a roll of 37 reaches AttackAction as 74.
-			double RecieveDamage = globals.RollDice(1, 50, 0) * 2f;
+			double AttackRoll = globals.RollDice(1, 50, 0) * 2f;
 			Damage BlowDamage;
 			double RecievedDamage =0;
 
 
-			InitializeGame.Log("Character Attacks Enemy... You rolled a " + RecieveDamage + " ");
+			InitializeGame.Log("Character Attacks Enemy... You rolled a " + AttackRoll + " ");
 			// damage report
 			Point pt = new Point(Target.p_FightingPosX+5, Target.p_FightingPosY+5);
 			string DmgText = "";
@@ -26,7 +26,7 @@ using Microsoft.DirectX.Direct3D;
 
 			// The attacker is always the combatant at m_AllCombatantsIterator. Target is passed by
 			// ref, so the rest of this method uses whatever Target AttackAction leaves behind.
-			switch((BaseCharacter.HIT_RESULT)((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).AttackAction(RecieveDamage, ref Target))
+			switch((BaseCharacter.HIT_RESULT)((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).AttackAction(AttackRoll, ref Target))
 			{
 
 				case BaseCharacter.HIT_RESULT.HIT_MISS:
@@ -475,8 +475,8 @@ using Microsoft.DirectX.Direct3D;
 
 				if(Target.m_IsMonster==false && Target.p_IsDead == false)
 				{
-					int x1 = ((BaseCharacter)(m_AllCombatants[(int)m_AllCombatantsIterator])).p_FightingPosX;
-					int y1 = ((BaseCharacter)(m_AllCombatants[(int)m_AllCombatantsIterator])).p_FightingPosY;
+					int x1 = ((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).p_FightingPosX;
+					int y1 = ((BaseCharacter)(m_AllCombatants[m_AllCombatantsIterator])).p_FightingPosY;
 					int x2 = Target.p_FightingPosX;
 					int y2 = Target.p_FightingPosY;
 
@@ -645,11 +645,11 @@ using Microsoft.DirectX.Direct3D;
 
 								VisitedPoints.Add(pt);
 							
-								Stack temp_path = new Stack();
-								temp_path = (Stack)(single_path.Clone());
-								temp_path.Push(pt);
+								Stack extended_path = new Stack();
+								extended_path = (Stack)(single_path.Clone());
+								extended_path.Push(pt);
 
-								single_paths.Enqueue(temp_path);
+								single_paths.Enqueue(extended_path);
 
 							}
 						}
@@ -784,11 +784,11 @@ using Microsoft.DirectX.Direct3D;
 
 							VisitedPoints.Add(pt);
 							
-							Stack temp_path = new Stack();
-							temp_path = (Stack)(single_path.Clone());
-							temp_path.Push(pt);
+							Stack extended_path = new Stack();
+							extended_path = (Stack)(single_path.Clone());
+							extended_path.Push(pt);
 
-							single_paths.Enqueue(temp_path);
+							single_paths.Enqueue(extended_path);
 
 						}
 					}
