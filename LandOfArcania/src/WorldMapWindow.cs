@@ -95,9 +95,9 @@ public partial class WorldMap: System.Windows.Forms.Form
         }
 
         
-        // The map is indexed as [X, Y]. Here x1 holds the column and x2 holds the row.
-        int x1 = ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_PartyPosition.X;
-        int x2 = ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_PartyPosition.Y;
+        // The map is indexed as [X, Y]. Here PartyX holds the column and PartyY holds the row.
+        int PartyX = ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_PartyPosition.X;
+        int PartyY = ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_PartyPosition.Y;
 
         //Time spent walking on the terrain.
         int MinutesToSkip = 0;
@@ -109,7 +109,7 @@ public partial class WorldMap: System.Windows.Forms.Form
         //Logic to determine giving the time when walking on
         //different terrain and also when a monster party initiates
         //combat.
-        switch(Globals.m_CurrentMap[x1, x2])
+        switch(Globals.m_CurrentMap[PartyX, PartyY])
         {
             //Desert Terrain
             case 'w':
@@ -125,7 +125,7 @@ public partial class WorldMap: System.Windows.Forms.Form
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert++;
                 // CombatTerrainType is recorded on every step so that any combat started later in
                 // this method uses the terrain the party is standing on.
-                Globals.CombatTerrainType = 4;
+                Globals.CombatTerrainType = (int)TerrainType.desert;
                 SoundEffects.PlaySoundFromArray(SoundEffects.sSTEPDESERT);
                 AddNumOfMovementsToMonterPartyChasing(0, ref NumOfMonsterMovements);
                 break;
@@ -143,7 +143,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             {
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert = 0;
                 MinutesToSkip = 45;
-                Globals.CombatTerrainType = 3;
+                Globals.CombatTerrainType = (int)TerrainType.swamp;
                 SoundEffects.PlaySoundFromArray(SoundEffects.sSTEPSWAMP);
                 AddNumOfMovementsToMonterPartyChasing(0, ref NumOfMonsterMovements);
                 break;
@@ -169,7 +169,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             case 's':
             {
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert = 0;
-                Globals.CombatTerrainType = 0;
+                Globals.CombatTerrainType = (int)TerrainType.grass;
                 SoundEffects.PlaySoundFromArray(SoundEffects.sSTEPGRASS);
                 MinutesToSkip = 10;
                 AddNumOfMovementsToMonterPartyChasing(1, ref NumOfMonsterMovements);
@@ -189,7 +189,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             case '\u00A1':
             {
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert = 0;
-                Globals.CombatTerrainType = 2;
+                Globals.CombatTerrainType = (int)TerrainType.tree;
                 SoundEffects.PlaySoundFromArray(SoundEffects.sStepTrees);
                 MinutesToSkip = 25;
                 AddNumOfMovementsToMonterPartyChasing(2, ref NumOfMonsterMovements);
@@ -206,7 +206,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             case '\u000F':
             {
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert = 0;
-                Globals.CombatTerrainType = 1;
+                Globals.CombatTerrainType = (int)TerrainType.road;
                 SoundEffects.PlaySoundFromArray(SoundEffects.sSTEPROAD);
                 MinutesToSkip = 5;
                 AddNumOfMovementsToMonterPartyChasing(3, ref NumOfMonsterMovements);
@@ -218,7 +218,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             default:
             {
                 ((PartyOfCharacters)(Globals.g_CharacterParty[0])).m_NumOfStepsInWanderingDesert = 0;
-                InitializeGame.Log("***Warning: Skipping possible monster chase. Unknown Tile: " + ((int)Globals.m_CurrentMap[x1,x2]).ToString());
+                InitializeGame.Log("***Warning: Skipping possible monster chase. Unknown Tile: " + ((int)Globals.m_CurrentMap[PartyX,PartyY]).ToString());
                 SkipMonsterParties = true;
                 break;
             }
@@ -357,7 +357,7 @@ public partial class WorldMap: System.Windows.Forms.Form
             for(int index = m_MonsterPartiesThatIsChasingYouArray.Count - 1; index >= 0; index--)
             {
                 if(((MonsterParty)(m_MonsterPartiesThatIsChasingYouArray[index])).p_IsDead)
-                    m_MonsterPartiesThatIsChasingYouArray.Remove((MonsterParty)(m_MonsterPartiesThatIsChasingYouArray[index]));
+                    m_MonsterPartiesThatIsChasingYouArray.Remove(m_MonsterPartiesThatIsChasingYouArray[index]);
             }
 
             //Check to see if the player is generating movements, if the player is waiting, display monsters.
@@ -517,8 +517,8 @@ public partial class WorldMap: System.Windows.Forms.Form
         // Near range is left + 11 to left + 19 across and top + 10 to top + 18 down. That is X - 4
         // to X + 4 and Y - 4 to Y + 4, a 9 by 9 square around the party. Far-sight range for
         // monsters is the whole window, X - 15 to X + 14 and Y - 14 to Y + 13.
-        int spot_left_edge = PlayerX - (int)(30 / 2);
-        int spot_top_edge = PlayerY - (int)(28 / 2);
+        int spot_left_edge = PlayerX - (30 / 2);
+        int spot_top_edge = PlayerY - (28 / 2);
 
 
         // This near-range test decides whether a monster party chases, regardless of far sight.
