@@ -28,15 +28,13 @@ class MagicSpell
     /// </summary>
     static public int ReturnSpellCost(int SpellID)
     {
-        int Cost = 0;
         //used for Merchant spell cost determination
 
         MagicSpell ASpell = Globals.ReturnMagicSpell(int.Parse(SpellID.ToString()[0].ToString()),
                                                      int.Parse(SpellID.ToString()[1].ToString()));
         // Random.Next is exclusive at its bound, so adding one makes the price range cost to cost
         // plus costRandom inclusive.
-        Cost = ASpell.cost + Globals.rng.Next(ASpell.costRandom + 1);
-        return Cost;
+        return ASpell.cost + Globals.rng.Next(ASpell.costRandom + 1);
     }
 
     /// <summary>
