@@ -20,15 +20,15 @@ public class ArcaniaTime
 	public static string ReturnDateTimeFormat(int minutes)
 		{
 		
-		int DayCount = (int) (minutes / 1440);
+		int DayCount = minutes / 1440;
 
 		return "Day: " + DayCount;
 		}
 
 	public static bool IsDayTime(int minutes)
 		{
-		int DayCount = (int) (minutes / 1440);
-		int CalcHour = (int) ((minutes % 1440) / 60);
+		int DayCount = minutes / 1440;
+		int CalcHour = (minutes % 1440) / 60;
 		// Hours 8 through 20 inclusive count as day, so minute 1260 (hour 21) is already night.
 		if(CalcHour >= 8 && CalcHour <= 20)
 			{
@@ -48,7 +48,6 @@ public class ArcaniaTime
 		ArcaniaTime.EndTime = System.Environment.TickCount;
 		// TickCount is milliseconds and wraps, so the difference is only meaningful if Start has
 		// been called first.
-		int TimeLength = ArcaniaTime.EndTime - ArcaniaTime.StartTime;
-		return TimeLength;
+		return ArcaniaTime.EndTime - ArcaniaTime.StartTime;
 		}
 	}
