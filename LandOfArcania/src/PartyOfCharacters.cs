@@ -60,12 +60,12 @@ internal class PartyOfCharacters
         Quest QuestCompleted = Globals.ReturnQuestFromInt(QuestNumber);
         this.m_QuestsCompleted.Add(QuestCompleted);
 
-        int PrintValue = Globals.ReturnQuestFromInt(QuestNumber).m_Value;
+        int QuestExperience = Globals.ReturnQuestFromInt(QuestNumber).m_Value;
         // Every member gains the quest's m_Value as experience. No level-up check is made here;
         // CheckForLevelUp does that.
         foreach (Character nextCharacter in this.CharacterParty)
         {
-            nextCharacter.p_Experience += PrintValue;
+            nextCharacter.p_Experience += QuestExperience;
         }
 
         // Food, gold and items go to the party held in Globals.g_CharacterParty[0], not to this
@@ -81,16 +81,16 @@ internal class PartyOfCharacters
             ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyGold += QuestCompleted.AmountGold;
         }
         //Update Inventory...
-        if (!QuestCompleted.WeaponName.ToString().Equals(""))
+        if (!QuestCompleted.WeaponName.Equals(""))
         {
             InitializeGame.Log("Weapon recieved!");
-            Weapon ToAdd = Globals.ReturnWeaponFromString(QuestCompleted.WeaponName.ToString());
+            Weapon ToAdd = Globals.ReturnWeaponFromString(QuestCompleted.WeaponName);
             ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).CurrentInventory.AddWeaponToWeaponInventory(ToAdd);
         }
-        if (!QuestCompleted.ArmorName.ToString().Equals(""))
+        if (!QuestCompleted.ArmorName.Equals(""))
         {
             InitializeGame.Log("Armor recieved!");
-            Armor ToAdd = Globals.ReturnArmorFromString(QuestCompleted.ArmorName.ToString());
+            Armor ToAdd = Globals.ReturnArmorFromString(QuestCompleted.ArmorName);
             ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).CurrentInventory.AddArmorToArmorInventory(ToAdd);
         }
     }
