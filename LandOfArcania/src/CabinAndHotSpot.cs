@@ -28,7 +28,7 @@ class CabinAndHotSpot
 		{
 		this.m_ID = -1;
 		this.m_Description = "No Hotspot description.";
-		this.m_TYPE = 0;
+		this.m_TYPE = CABIN;
 		this.m_LocOnWorldMap = new System.Drawing.Point();
 		this.m_IsCompleted = false;
 		this.m_MonsterPartyName = "";
