@@ -14,8 +14,8 @@ public class InitializeGame : System.Windows.Forms.Form
 	/// </summary>
 	public InitializeGame()
 	{
-        LandOfArcania.Loading cur = new LandOfArcania.Loading();
-        cur.Show();
+        LandOfArcania.Loading loadingWindow = new LandOfArcania.Loading();
+        loadingWindow.Show();
 
         // Relative paths such as log.txt resolve against the current directory, so it is pinned to
         // the executable's folder.
@@ -105,7 +105,7 @@ public class InitializeGame : System.Windows.Forms.Form
 
         // The loading window started at the top of the constructor is closed only after all
         // loading is done.
-        cur.StopMyThread();
+        loadingWindow.StopMyThread();
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public class InitializeGame : System.Windows.Forms.Form
 					{
                         // The instance is kept only for its constructor side effects, which must
                         // run before character creation reads the globals.
-                        InitializeGame cds = new InitializeGame();
+                        InitializeGame initializer = new InitializeGame();
 
                         LandOfArcania.CharacterCreation cc = new LandOfArcania.CharacterCreation();
                         cc.ShowDialog(mm);
@@ -156,7 +156,7 @@ public class InitializeGame : System.Windows.Forms.Form
 					}
                     else if(d == DialogResult.No)
                     {
-                        InitializeGame igg = new InitializeGame();
+                        InitializeGame initializer = new InitializeGame();
 
                         Globals g = new Globals();
                         try
@@ -185,8 +185,8 @@ public class InitializeGame : System.Windows.Forms.Form
 					}
 					break;
 				case 2: // world map
-                    LandOfArcania.Loading cur = new LandOfArcania.Loading();
-                    cur.Show();
+                    LandOfArcania.Loading loadingWindow = new LandOfArcania.Loading();
+                    loadingWindow.Show();
 					WorldMap mv;
                     try
                     {
@@ -228,7 +228,7 @@ public class InitializeGame : System.Windows.Forms.Form
                         Environment.Exit(1);
 						return;
 					}
-                    cur.StopMyThread();
+                    loadingWindow.StopMyThread();
                     // Application.Run blocks until the world map closes; whatever GAME_STATE it
                     // leaves set picks the next loop step.
                     Application.Run(mv);
@@ -242,7 +242,7 @@ public class InitializeGame : System.Windows.Forms.Form
 					WorldMap.m_HotSpotsToDrawOnScreenArray.Clear();
                     CabinAndHotSpot.g_QuestNumberCompletedAfterCombat = -1;
 
-                    InitializeGame igg = new InitializeGame();
+                    InitializeGame initializer = new InitializeGame();
 
 	                Globals g = new Globals();
 					try
