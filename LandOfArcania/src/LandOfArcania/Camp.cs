@@ -760,7 +760,7 @@ namespace LandOfArcania
 			// hour count there. A box that is not a whole number is asked for again.
 			if(this.radioButtonSpecifyHours.Checked == true)
 			{
-				if(!int.TryParse(this.NumberOfHours.Text.ToString(), out this.NumHoursToCamp))
+				if(!int.TryParse(this.NumberOfHours.Text, out this.NumHoursToCamp))
 				{
 					this.buttonQuit.Enabled = true;
 					PopUp popup = new PopUp("Please type the number of hours to camp.", "Hours to camp", false);
@@ -800,7 +800,7 @@ namespace LandOfArcania
 
 			if(radioButtonUntilFullyRested.Checked == true)
 			{
-				bool bSleepUntilFullyRested = false;
+				bool bFullyRested = false;
                 ArrayList sleepingPeeps = new ArrayList();
 				if(this.radioButton01.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead == false) sleepingPeeps.Add(0);
 				if(this.radioButton11.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead == false) sleepingPeeps.Add(1);
@@ -811,7 +811,7 @@ namespace LandOfArcania
 				// The loop ends after the first hour in which every listed sleeper was already at
 				// full health and magic before that hour. If nobody is sleeping, 0 equals 0 and
 				// the loop runs exactly one hour.
-				while(bSleepUntilFullyRested == false)
+				while(bFullyRested == false)
 				{
 					int numResting = 0;
 					//Each member of the party that is sleeping should regain their health and magic
@@ -848,7 +848,7 @@ namespace LandOfArcania
 					if(numResting == sleepingPeeps.Count)
 					{
 						//The entire party is fully rested, therefore good night!
-						bSleepUntilFullyRested = true;
+						bFullyRested = true;
 					}
 
                     ((PartyOfCharacters)Globals.g_CharacterParty[0]).m_TimeMinutes += 60;
@@ -1030,9 +1030,9 @@ namespace LandOfArcania
                 // reaches a whole ration.
                 random = ((double)((Globals.rng.Next(100)) + 1)) / 100;
                 huntingSkill = (double)((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[index]).p_HuntingSkill / 100;
-                tileBonus = (double)(this.TileHuntingBonus / 100);
+                tileBonus = this.TileHuntingBonus / 100;
 
-                foodGained = foodGained + ((random + huntingSkill) * (double)tileBonus * 15);
+                foodGained = foodGained + ((random + huntingSkill) * tileBonus * 15);
 
                 //After hunting add some points to hunting skill
 
@@ -1048,23 +1048,22 @@ namespace LandOfArcania
             // The sum over all hunters is rounded once per hour. Math.Round rounds halves to even
             // (2.5 becomes 2), and fractions below 0.5 are lost rather than carried into the next
             // hour.
-            double roundFood = System.Math.Round(foodGained, 0);
-            int theFood = (int)roundFood;
+            int theFood = (int)System.Math.Round(foodGained, 0);
             InitializeGame.Log("Food Obtained this hour: " + theFood.ToString());
             ((PartyOfCharacters)Globals.g_CharacterParty[0]).p_PartyFood += theFood;
 		}
 
 		private bool DetectAmbush()
 		{
-			int sleepPartyMembers = 0;
+			int watchingPartyMembers = 0;
 			// This first pass counts members who keep watch or are dead. When all four qualify, no
 			// ambush roll is made at all.
-			if(this.radioButton03.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead == true) sleepPartyMembers++;
-			if(this.radioButton13.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead == true) sleepPartyMembers++;
-			if(this.radioButton23.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead == true) sleepPartyMembers++;
-			if(this.radioButton33.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead == true) sleepPartyMembers++;
+			if(this.radioButton03.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead == true) watchingPartyMembers++;
+			if(this.radioButton13.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead == true) watchingPartyMembers++;
+			if(this.radioButton23.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead == true) watchingPartyMembers++;
+			if(this.radioButton33.Checked || ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead == true) watchingPartyMembers++;
 
-			if(sleepPartyMembers == 4)
+			if(watchingPartyMembers == 4)
 			{
 				//Everyone left alive is keeping watch, just return;
 				return false;
@@ -1072,11 +1071,11 @@ namespace LandOfArcania
 
 			// The second pass counts only living watchers. Each one adds 25 points to the
 			// avoidance roll below.
-			sleepPartyMembers = 0;
-			if(this.radioButton03.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead == false) sleepPartyMembers++;
-			if(this.radioButton13.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead == false) sleepPartyMembers++;
-			if(this.radioButton23.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead == false) sleepPartyMembers++;
-			if(this.radioButton33.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead == false) sleepPartyMembers++;
+			watchingPartyMembers = 0;
+			if(this.radioButton03.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_IsDead == false) watchingPartyMembers++;
+			if(this.radioButton13.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[1]).p_IsDead == false) watchingPartyMembers++;
+			if(this.radioButton23.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[2]).p_IsDead == false) watchingPartyMembers++;
+			if(this.radioButton33.Checked && ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[3]).p_IsDead == false) watchingPartyMembers++;
 	
 
 			int randRoll = Globals.rng.Next(100) + 1;
@@ -1090,16 +1089,16 @@ namespace LandOfArcania
 				// Each living watcher makes avoidance 25% likelier. With two watchers, rolls 1..50
 				// are avoided (50%). With four living watchers this always succeeds, but the first
 				// pass already returns before reaching this.
-				if(randRoll <= 25 * sleepPartyMembers)
+				if(randRoll <= 25 * watchingPartyMembers)
 				{
 					this.listBoxStatus.Items.Add("Avoided potential ambush...");
 				}
 				else
 				{
-					int randMoney = Globals.rng.Next(100) + 1;
+					int randEncounter = Globals.rng.Next(100) + 1;
 					// An encounter that is not avoided spoils food 70% of the time (1..15 rations
 					// added to m_FoodLost) and is a monster ambush the other 30%.
-					if(randMoney <= 70)
+					if(randEncounter <= 70)
 					{
 						m_FoodLost = m_FoodLost + (Globals.rng.Next(15) + 1);
 					}
@@ -1214,9 +1213,7 @@ namespace LandOfArcania
 
 		private void Camp_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			Keys theKey = e.KeyCode;
-			
-			switch(theKey)
+			switch(e.KeyCode)
 			{
 				case Keys.Escape :
 					// Setting DialogResult on a modal form closes it, without saving the camp
