@@ -653,8 +653,8 @@ namespace LandOfArcania
 
 			//first we need to determine the level and spell that was selected.
 			int castSpellID = -11;
-			int i=0;
-			int h=0;
+			int keyLevel=0;
+			int keySpell=0;
 
 			//update the UI
 			if (radioButtonLevel1.Checked)	//level 1
@@ -726,47 +726,47 @@ namespace LandOfArcania
 				
 				case Keys.D1:
 				case Keys.NumPad1:   //level 1 
-					i = 1;
+					keyLevel = 1;
 					break;
 
 				case Keys.D2:
 				case Keys.NumPad2:   //level 2
-					i = 2;
+					keyLevel = 2;
 					break;
 
 				case Keys.D3:
 				case Keys.NumPad3:   //level 3
-					i = 3;
+					keyLevel = 3;
 					break;
 
 				case Keys.D4:
 				case Keys.NumPad4:   //level 4
-					i = 4;
+					keyLevel = 4;
 					break;
 
 				case Keys.D5:
 				case Keys.NumPad5:   //level 5
-					i = 5;
+					keyLevel = 5;
 					break;
 
 				case Keys.A:	//Spell 1
-					h = 1;
+					keySpell = 1;
 					break;
 
 				case Keys.B:	//spell 2
-					h = 2;
+					keySpell = 2;
 					break;
 
 				case Keys.C:	//spell 3
-					h = 3;
+					keySpell = 3;
 					break;
 
 				case Keys.D:	//spell 4
-					h = 4;
+					keySpell = 4;
 					break;
 
 				case Keys.E:	//spell 5
-					h = 5;
+					keySpell = 5;
 					break;
 			}
 
@@ -774,10 +774,10 @@ namespace LandOfArcania
 			//current character spell selection and keypress selection
 			string s = castSpellID.ToString();
 			string vSpell = "";
-			int SelectedKeyPressLevel = int.Parse(s[0].ToString());
-			int SelectedKeyPressSpell = int.Parse(s[1].ToString());
+			int selectedLevel = int.Parse(s[0].ToString());
+			int selectedSpell = int.Parse(s[1].ToString());
 
-			if (i != 0)
+			if (keyLevel != 0)
 			{
 				//Level has been changed
 
@@ -786,11 +786,11 @@ namespace LandOfArcania
 				// none is owned, the key does nothing.
 				for (int j = 1;j < 6; j++)
 				{
-					// i and j are single digits, so joining them gives i * 10 + j. For example,
-					// level 3 and j = 2 give 32.
-					if (bDoWeHaveThisSpell(int.Parse(i.ToString() + j.ToString())))
+					// keyLevel and j are single digits, so joining them gives keyLevel * 10 + j. For
+					// example, level 3 and j = 2 give 32.
+					if (bDoWeHaveThisSpell(int.Parse(keyLevel.ToString() + j.ToString())))
 					{
-						vSpell = i.ToString() + j.ToString();
+						vSpell = keyLevel.ToString() + j.ToString();
 						break;
 					}
 				}
@@ -828,14 +828,14 @@ namespace LandOfArcania
 				}
 			}
 				
-			else if (h != 0)
+			else if (keySpell != 0)
 			{
 				// A letter key picks a spell within the level already checked. It only takes
 				// effect if the party owns that spell.
-				vSpell = SelectedKeyPressLevel.ToString() + h.ToString();
+				vSpell = selectedLevel.ToString() + keySpell.ToString();
 				if (bDoWeHaveThisSpell(int.Parse(vSpell)))
 				{
-					switch (h)
+					switch (keySpell)
 					{
 						case 1:
 							radioButtonSpell1.Checked = true;
