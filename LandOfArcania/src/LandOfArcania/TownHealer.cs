@@ -16,7 +16,7 @@ namespace LandOfArcania
 		/// A relative path, resolved against the process's working directory. The timer tick cuts
 		/// 66x66 effect frames from this sheet.
 		/// </summary>
-		private Bitmap bitmap = (Bitmap)Image.FromFile("Bitmaps/m_PortraitEffects.bmp");
+		private Bitmap portraitEffects = (Bitmap)Image.FromFile("Bitmaps/m_PortraitEffects.bmp");
 
 
 		private MagicSpell m_spell = null;
@@ -152,7 +152,7 @@ namespace LandOfArcania
 				{
 					components.Dispose();
 				}
-				bitmap.Dispose();
+				portraitEffects.Dispose();
 				m_PortraitSpellTimer.Dispose();
 			}
 			base.Dispose( disposing );
@@ -1033,13 +1033,13 @@ namespace LandOfArcania
 					break;
 			}
 			InitializeGame.Log("Drawing frame!");
-			Bitmap bitmapDemo = bitmap.Clone(rcCrop,GlobalBitmaps.g_pf);
+			Bitmap effectFrame = portraitEffects.Clone(rcCrop,GlobalBitmaps.g_pf);
 			// The colour at (2,2) of the frame is treated as background and made transparent.
-			bitmapDemo.MakeTransparent(bitmapDemo.GetPixel(2,2));
+			effectFrame.MakeTransparent(effectFrame.GetPixel(2,2));
 			// Scaled to 65x65, the size of the portrait boxes.
-			g.DrawImage(bitmapDemo,0,0,65,65);
+			g.DrawImage(effectFrame,0,0,65,65);
 			g.Dispose();
-			bitmapDemo.Dispose();
+			effectFrame.Dispose();
 
 			this.pictureBoxCharacterPortrait00.Invalidate();
 			this.pictureBoxCharacterPortrait01.Invalidate();
