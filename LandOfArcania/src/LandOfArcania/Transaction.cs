@@ -286,13 +286,11 @@ namespace LandOfArcania
 				{
 					if(Globals.IsWeapon(m_ItemName))
 					{
-						Weapon TempWeapon = Globals.ReturnWeaponFromString(m_ItemName);
-						m_Price = TempWeapon.p_Value;
+						m_Price = Globals.ReturnWeaponFromString(m_ItemName).p_Value;
 					}
 					else
 					{
-						Armor TempArmor = Globals.ReturnArmorFromString(m_ItemName);
-						m_Price = TempArmor.p_Value;
+						m_Price = Globals.ReturnArmorFromString(m_ItemName).p_Value;
 					}
 					((MerchantItem)m_Merchant.m_MerchantItems[i]).m_Price = m_Price;
 				}
@@ -464,16 +462,16 @@ namespace LandOfArcania
 					bool found = false;
 					//It is not armor or a weapon...Not for certain, but assume it is a spell...
 					string m_spellName = tempLVI.Text.Substring(6);
-					foreach(MagicSpell list in Globals.g_MagicSpellList )
+					foreach(MagicSpell spell in Globals.g_MagicSpellList )
 					{
-						if(m_spellName.Equals(list.name))
+						if(m_spellName.Equals(spell.name))
 						{
 							found = true;
-							description = list.description;
+							description = spell.description;
 							description += System.Environment.NewLine;
-							description += "Level: " + list.level.ToString();
+							description += "Level: " + spell.level.ToString();
 							description += System.Environment.NewLine;
-							description += "Cost: " + list.cost.ToString() + " + 1d" + list.costRandom.ToString() + " Magic Points";
+							description += "Cost: " + spell.cost.ToString() + " + 1d" + spell.costRandom.ToString() + " Magic Points";
 							break;
 						}
 					}
@@ -487,7 +485,7 @@ namespace LandOfArcania
 				this.UpdateStrikeThrough();
 				return;
 			}
-			else //listViewtwo has the description info.
+			else //listViewYourInventory has the description info.
 			{
 				ListViewItem tempLVI = this.listViewYourInventory.SelectedItems[0];
 				if(Globals.IsWeapon(tempLVI.Text))
@@ -526,16 +524,16 @@ namespace LandOfArcania
 					bool found = false;
 					//It is not armor or a weapon...Not for certain, but assume it is a spell...
 					string m_spellName = tempLVI.Text.Substring(6);
-					foreach(MagicSpell list in Globals.g_MagicSpellList )
+					foreach(MagicSpell spell in Globals.g_MagicSpellList )
 					{
-						if(m_spellName.Equals(list.name))
+						if(m_spellName.Equals(spell.name))
 						{
 							found = true;
-							description = list.description;
+							description = spell.description;
 							description += System.Environment.NewLine;
-							description += "Level: " + list.level.ToString();
+							description += "Level: " + spell.level.ToString();
 							description += System.Environment.NewLine;
-							description += "Cost: " + list.cost.ToString() + " + 1d" + list.costRandom.ToString() + " Magic Points";
+							description += "Cost: " + spell.cost.ToString() + " + 1d" + spell.costRandom.ToString() + " Magic Points";
 							break;
 						}
 					}
@@ -754,16 +752,16 @@ namespace LandOfArcania
 				bool found = false;
 				//It is not armor or a weapon...Not for certain, but assume it is a spell...
 				string m_spellName = tempLVI.Text.Substring(6);
-				foreach(MagicSpell list in Globals.g_MagicSpellList )
+				foreach(MagicSpell spell in Globals.g_MagicSpellList )
 				{
-					if(m_spellName.Equals(list.name))
+					if(m_spellName.Equals(spell.name))
 					{
 						found = true;
-						description = list.description;
+						description = spell.description;
 						description += System.Environment.NewLine;
-						description += "Level: " + list.level.ToString();
+						description += "Level: " + spell.level.ToString();
 						description += System.Environment.NewLine;
-						description += "Cost: " + list.cost.ToString() + " + 1d" + list.costRandom.ToString() + " Magic Points";
+						description += "Cost: " + spell.cost.ToString() + " + 1d" + spell.costRandom.ToString() + " Magic Points";
 						break;
 					}
 				}
@@ -796,8 +794,7 @@ namespace LandOfArcania
 
 		private void Transaction_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			System.Windows.Forms.Keys keyCode = e.KeyCode;
-			if(keyCode == Keys.Escape) //close the shop
+			if(e.KeyCode == Keys.Escape) //close the shop
 			{
 				// Escape closes the shop the same way the good-bye button does.
 				this.DialogResult = DialogResult.OK;
