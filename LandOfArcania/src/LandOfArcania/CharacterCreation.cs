@@ -115,7 +115,7 @@ namespace LandOfArcania
 
 			// Portrait 0, the male human, cut as buttonPortraitLeft_Click does.
 			m_PortraitNumber = 0;
-			pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(new Rectangle(67,0,66,66), format);
+			pictureBoxCharacterPortrait.Image = CHARACTER_PORTRAITS.Clone(new Rectangle(67,0,66,66), format);
 		}
 
 		/// <summary>
@@ -673,7 +673,7 @@ namespace LandOfArcania
 		if (m_dex <= m_MIN_VALUE)
 		{
 			buttonDexDown.Enabled = false;
-			buttonDexDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonDexDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 
 			return;
 		}
@@ -695,7 +695,7 @@ namespace LandOfArcania
 		if (m_dex <= m_MIN_VALUE)
 		{
 			buttonDexDown.Enabled = false;
-			buttonDexDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonDexDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 
 			return;
 		}
@@ -714,7 +714,7 @@ namespace LandOfArcania
 		if (m_dex >= m_MAX_VALUE)
 		{
 			buttonDexUp.Enabled = false;
-			buttonDexUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonDexUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 			return;
 		}
 
@@ -742,7 +742,7 @@ namespace LandOfArcania
 		if (m_dex >= m_MAX_VALUE)
 		{
 			buttonDexUp.Enabled = false;
-			buttonDexUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonDexUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 	}
 	private void buttonStrDown_Click(object sender, System.EventArgs e)
@@ -750,7 +750,7 @@ namespace LandOfArcania
 		if (m_str <= m_MIN_VALUE)
 		{
 			buttonStrDown.Enabled = false;
-			buttonStrDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonStrDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 		if (IncrementNumberOfPointsRemaining() == true)
@@ -764,7 +764,7 @@ namespace LandOfArcania
 		if (m_str <= m_MIN_VALUE)
 		{
 			buttonStrDown.Enabled = false;
-			buttonStrDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonStrDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 
@@ -780,7 +780,7 @@ namespace LandOfArcania
 		if (m_str >= m_MAX_VALUE)
 		{
 			buttonStrUp.Enabled = false;
-			buttonStrUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonStrUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 			return;
 		}
 
@@ -801,7 +801,7 @@ namespace LandOfArcania
 		if (m_str >= m_MAX_VALUE)
 		{
 			buttonStrUp.Enabled = false;
-			buttonStrUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonStrUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 	}
 	private void buttonIntelDown_Click(object sender, System.EventArgs e)
@@ -809,7 +809,7 @@ namespace LandOfArcania
 		if (m_intel <= m_MIN_VALUE)
 		{
 			buttonIntelDown.Enabled = false;
-			buttonIntelDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonIntelDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 		if (IncrementNumberOfPointsRemaining() == true)
@@ -823,7 +823,7 @@ namespace LandOfArcania
 		if (m_intel <= m_MIN_VALUE)
 		{
 			buttonIntelDown.Enabled = false;
-			buttonIntelDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonIntelDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 
@@ -839,7 +839,7 @@ namespace LandOfArcania
 		if (m_intel >= m_MAX_VALUE)
 		{
 			buttonIntelUp.Enabled = false;
-			buttonIntelUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonIntelUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 			return;
 		}
 
@@ -861,7 +861,7 @@ namespace LandOfArcania
 		if (m_intel >= m_MAX_VALUE)
 		{
 			buttonIntelUp.Enabled = false;
-			buttonIntelUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonIntelUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 	}
 	private void buttonEndDown_Click(object sender, System.EventArgs e)
@@ -869,7 +869,7 @@ namespace LandOfArcania
 		if (m_end <= m_MIN_VALUE)
 		{
 			buttonEndDown.Enabled = false;
-			buttonEndDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonEndDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 		if (IncrementNumberOfPointsRemaining() == true)
@@ -882,7 +882,7 @@ namespace LandOfArcania
 		if (m_end <= m_MIN_VALUE)
 		{
 			buttonEndDown.Enabled = false;
-			buttonEndDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonEndDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 			return;
 		}
 
@@ -898,7 +898,7 @@ namespace LandOfArcania
 		if (m_end >= m_MAX_VALUE)
 		{
 			buttonEndUp.Enabled = false;
-			buttonEndUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonEndUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 			return;
 		}
 
@@ -919,7 +919,7 @@ namespace LandOfArcania
 		if (m_end >= m_MAX_VALUE)
 		{
 			buttonEndUp.Enabled = false;
-			buttonEndUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonEndUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 	}
 	/// <summary>
@@ -946,22 +946,22 @@ namespace LandOfArcania
 		if (m_end <= m_MIN_VALUE)
 		{
 			buttonEndDown.Enabled = false;
-			buttonEndDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonEndDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 		}
 		if (m_intel <= m_MIN_VALUE)
 		{
 			buttonIntelDown.Enabled = false;
-			buttonIntelDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonIntelDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 		}
 		if (m_dex <= m_MIN_VALUE)
 		{
 			buttonDexDown.Enabled = false;
-			buttonDexDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonDexDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 		}
 		if (m_str <= m_MIN_VALUE)
 		{
 			buttonStrDown.Enabled = false;
-			buttonStrDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+			buttonStrDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 		}
 		return true;
 	}
@@ -982,7 +982,7 @@ namespace LandOfArcania
 		if (m_str >= m_MAX_VALUE)
 		{
 			buttonStrUp.Enabled = false;
-			buttonStrUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonStrUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 		if (m_dex >= m_MIN_VALUE  && m_dex < m_MAX_VALUE)
 		{
@@ -992,7 +992,7 @@ namespace LandOfArcania
 		if (m_dex >= m_MAX_VALUE)
 		{
 			buttonDexUp.Enabled = false;
-			buttonDexUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonDexUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 		if (m_intel >= m_MIN_VALUE  && m_intel < m_MAX_VALUE)
 		{
@@ -1002,7 +1002,7 @@ namespace LandOfArcania
 		if (m_intel >= m_MAX_VALUE)
 		{
 			buttonIntelUp.Enabled = false;
-			buttonIntelUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonIntelUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 		if (m_end >= m_MIN_VALUE  && m_end < m_MAX_VALUE)
 		{
@@ -1012,7 +1012,7 @@ namespace LandOfArcania
 		if (m_end >= m_MAX_VALUE)
 		{
 			buttonEndUp.Enabled = false;
-			buttonEndUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+			buttonEndUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 		}
 
 		this.textBoxNumberOfPointsRemaining.Text = this.m_NumberOfRemainingPoints.ToString();
@@ -1024,30 +1024,30 @@ namespace LandOfArcania
 	private void DisableAllUpButtons()
 	{
 		buttonStrUp.Enabled = false;
-		buttonStrUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+		buttonStrUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 
 		buttonDexUp.Enabled = false;
-		buttonDexUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+		buttonDexUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 
 		buttonIntelUp.Enabled = false;
-		buttonIntelUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+		buttonIntelUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 
 		buttonEndUp.Enabled = false;
-		buttonEndUp.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
+		buttonEndUp.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectUpArrow, format);
 	}
 	private void DisableAllDownButtons()
 	{
 		buttonStrDown.Enabled = false;
-		buttonStrDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+		buttonStrDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 
 		buttonDexDown.Enabled = false;
-		buttonDexDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+		buttonDexDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 
 		buttonIntelDown.Enabled = false;
-		buttonIntelDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+		buttonIntelDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 
 		buttonEndDown.Enabled = false;
-		buttonEndDown.BackgroundImage = (Bitmap)GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
+		buttonEndDown.BackgroundImage = GlobalBitmaps.WORLD_TILES.Clone(rectDownArrow, format);
 	}
 	/// <summary>
 	/// Copies the four values to the first character of the first party, each one lower than shown:
@@ -1071,10 +1071,10 @@ namespace LandOfArcania
 		Rectangle DexRectangle = new Rectangle(DexPoints, mysize);
 		Rectangle IntRectangle = new Rectangle(IntPoints, mysize);
 		Rectangle EndRectangle = new Rectangle(EndPoints, mysize);
-		pictureBoxStrength.Image  = (Bitmap)CHARACTER_STATS.Clone(StrRectangle, format);
-		pictureBoxDexterity.Image = (Bitmap)CHARACTER_STATS.Clone(DexRectangle, format);
-		pictureBoxIntelligence.Image = (Bitmap)CHARACTER_STATS.Clone(IntRectangle, format);
-		pictureBoxEndurance.Image = (Bitmap)CHARACTER_STATS.Clone(EndRectangle, format);
+		pictureBoxStrength.Image  = CHARACTER_STATS.Clone(StrRectangle, format);
+		pictureBoxDexterity.Image = CHARACTER_STATS.Clone(DexRectangle, format);
+		pictureBoxIntelligence.Image = CHARACTER_STATS.Clone(IntRectangle, format);
+		pictureBoxEndurance.Image = CHARACTER_STATS.Clone(EndRectangle, format);
 		textBoxDexEqui.Text = ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_DexEquivalence;
 		textBoxDex.Text = m_dex.ToString();
 		textBoxEndEqui.Text = ((Character)((PartyOfCharacters)Globals.g_CharacterParty[0]).CharacterParty[0]).p_EndEquivalence;
@@ -1122,13 +1122,11 @@ namespace LandOfArcania
 				// Portraits are 66-pixel squares cut from the top row of CHARACTER_PORTRAITS, with
 				// x = 67 × (n + 1): 67 for portrait 0 and 134 for portrait 1. FinalizeCharacter
 				// stores the same x values.
-				Rectangle rect1 = new Rectangle(67,0,66,66);
-				pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(rect1, format);
+				pictureBoxCharacterPortrait.Image = CHARACTER_PORTRAITS.Clone(new Rectangle(67,0,66,66), format);
 
 				break;
 			case 1:
-				Rectangle rect2 = new Rectangle(134,0,66,66);
-				pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(rect2, format);
+				pictureBoxCharacterPortrait.Image = CHARACTER_PORTRAITS.Clone(new Rectangle(134,0,66,66), format);
 
 				break;
 			default:
@@ -1149,13 +1147,11 @@ namespace LandOfArcania
 		switch (m_PortraitNumber)
 		{
 			case 0:
-				Rectangle rect1 = new Rectangle(67,0,66,66);
-				pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(rect1, format);
+				pictureBoxCharacterPortrait.Image = CHARACTER_PORTRAITS.Clone(new Rectangle(67,0,66,66), format);
 
 				break;
 			case 1:
-				Rectangle rect2 = new Rectangle(134,0,66,66);
-				pictureBoxCharacterPortrait.Image = (Bitmap)CHARACTER_PORTRAITS.Clone(rect2, format);
+				pictureBoxCharacterPortrait.Image = CHARACTER_PORTRAITS.Clone(new Rectangle(134,0,66,66), format);
 
 				break;
 			default:
