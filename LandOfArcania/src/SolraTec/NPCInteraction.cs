@@ -314,46 +314,46 @@ namespace SolraTec
 
 				// Matching ignores case and takes the first record whose keyword equals the
 				// trimmed input; later duplicates are never reached.
-				foreach(ArrayList keyword in m_npc.m_QuestionAnswers)
+				foreach(ArrayList qaRecord in m_npc.m_QuestionAnswers)
 				{
-					if (textBoxAskKeyWord.Text.ToUpper().Equals(((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).ToUpper()))
+					if (textBoxAskKeyWord.Text.ToUpper().Equals(((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).ToUpper()))
 					{
 						bFoundKeyWord = true;
 
 						// Found a valid response for a keyword
 						// , determine which of 2 possible answers is appropriate
 						if (bQuestAccomplished)
-							sText = (string)keyword[(int)NPC_INFO.QARec.RESPONSE2];
+							sText = (string)qaRecord[(int)NPC_INFO.QARec.RESPONSE2];
 						else
-							sText = (string)keyword[(int)NPC_INFO.QARec.RESPONSE1];
+							sText = (string)qaRecord[(int)NPC_INFO.QARec.RESPONSE1];
 
 						InitializeGame.Log("About to check Quest Integrity.");
 
 						// Has a quest been completed?
-						if (keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST] is int)
+						if (qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST] is int)
 						{
 							InitializeGame.Log("Checking Quest Integrity.");
 							// A quest number of 0 means the answer completes no quest.
-							if (int.Parse(keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST].ToString()) != 0)
+							if (int.Parse(qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST].ToString()) != 0)
 							{
 								// Not already done so track completion
-								if (!((PartyOfCharacters)Globals.g_CharacterParty[0]).IsQuestCompleted((int)keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST]))
+								if (!((PartyOfCharacters)Globals.g_CharacterParty[0]).IsQuestCompleted((int)qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST]))
 								{
-									InitializeGame.Log("You have just completed quest: " + keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST].ToString());
-									((PartyOfCharacters)Globals.g_CharacterParty[0]).CompletedQuest((int)keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST]);
+									InitializeGame.Log("You have just completed quest: " + qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST].ToString());
+									((PartyOfCharacters)Globals.g_CharacterParty[0]).CompletedQuest((int)qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST]);
 								}
 								else
 								{
-									InitializeGame.Log("You have already complted quest: " + keyword[keyword.Count - (int)NPC_INFO.QARec.QUEST].ToString());
+									InitializeGame.Log("You have already complted quest: " + qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.QUEST].ToString());
 								}
 							}
 						}
 
 						// Has the dialog come to an end?
-						if (keyword[keyword.Count - (int)NPC_INFO.QARec.LAST_RESPONSE] is bool)
+						if (qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.LAST_RESPONSE] is bool)
 						{
 							// ... we're done
-							if ((bool)keyword[keyword.Count - (int)NPC_INFO.QARec.LAST_RESPONSE])
+							if ((bool)qaRecord[qaRecord.Count - (int)NPC_INFO.QARec.LAST_RESPONSE])
 							{
 								InitializeGame.Log("Dialog has come to and end.");
 								// Cease future dialog
@@ -413,23 +413,23 @@ namespace SolraTec
 			 */
 			m_KeyWordLocations.Clear();
 			int i;
-			foreach(ArrayList keyword in m_npc.m_QuestionAnswers)
+			foreach(ArrayList qaRecord in m_npc.m_QuestionAnswers)
 			{
-				i = sText.ToUpper().IndexOf(((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).ToUpper(), 0);
+				i = sText.ToUpper().IndexOf(((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).ToUpper(), 0);
 				// A keyword at the very start of the text has nothing before it to check.
 				while ((i) >= 0)
 				{
 					// A keyword is highlighted only when a space or punctuation follows it, so one
 					// ending the text is skipped. The bound test must come first so the indexer
 					// below stays inside the text.
-					if  (   i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length < richTextBox1.Text.Length && (
-						    richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == ' ' ||
-						    richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == ',' ||
-							richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == '.' ||
-							richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == '!' ||
-							richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == '?' ||
-							richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == '\'' ||
-							richTextBox1.Text[i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length] == '-'	)
+					if  (   i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length < richTextBox1.Text.Length && (
+						    richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == ' ' ||
+						    richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == ',' ||
+							richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == '.' ||
+							richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == '!' ||
+							richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == '?' ||
+							richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == '\'' ||
+							richTextBox1.Text[i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length] == '-'	)
 						)
 					{
 						// Check that the word stands on its own and is not part of a longer word
@@ -443,17 +443,17 @@ namespace SolraTec
 								richTextBox1.Text[i - 1] == '-'	
 							)
 						{
-							m_KeyWordLocations.Add(new KeyWordLocations(i, ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length, (string)keyword[(int)NPC_INFO.QARec.KEYWORD]));
+							m_KeyWordLocations.Add(new KeyWordLocations(i, ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length, (string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]));
 
 							richTextBox1.SelectionStart = i;
-							richTextBox1.SelectionLength = ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).Length;
+							richTextBox1.SelectionLength = ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).Length;
 							richTextBox1.SelectionColor = Color.Blue;
 						}
 					}
 					// The next search starts past the current match, so overlapping matches of the
 					// same keyword are not found. Example: keyword of length 5 at 12, next search
 					// from 17.
-					i = sText.ToUpper().IndexOf(((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).ToUpper(), i + ((string)keyword[(int)NPC_INFO.QARec.KEYWORD]).ToUpper().Length);
+					i = sText.ToUpper().IndexOf(((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).ToUpper(), i + ((string)qaRecord[(int)NPC_INFO.QARec.KEYWORD]).ToUpper().Length);
 				}
 			}
 		}
@@ -586,9 +586,7 @@ namespace SolraTec
 
 		private void NPCInteraction_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			Keys k = e.KeyCode;
-
-			if (k == Keys.Escape)
+			if (e.KeyCode == Keys.Escape)
 			{
 				// Exit the dialog
 				DialogResult = DialogResult.OK;
