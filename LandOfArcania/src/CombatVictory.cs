@@ -324,7 +324,7 @@ public class CombatVictory : System.Windows.Forms.Form
 			textBoxFood.Text = monsterPartyFought.m_Treasure_Food.ToString();
 			textBoxGold.Text = monsterPartyFought.m_Treasure_Gold.ToString();
 			
-			int xLocation = 0;
+			int itemIndex = 0;
 			int xPanel = 0;
 			int yPanel = 0;
 			// Items are counted here, but only weapons and armour get panels below.
@@ -340,18 +340,18 @@ public class CombatVictory : System.Windows.Forms.Form
 			if (count > 12)
 				panelMasterPanel.Size = new Size(260+16, 195);
 			
-			// xLocation, xPanel and yPanel carry over into the armour loop, so armour continues
+			// itemIndex, xPanel and yPanel carry over into the armour loop, so armour continues
 			// the same grid after the weapons.
 			foreach(Weapon item in monsterPartyFought.m_Treasure_Weapons)
 			{
 				TreasureArray.Add(item);
 				int xImageLocation = item.p_WeaponImagePosX;
 				int yImageLocation = item.p_WeaponImagePosY;
-				Rectangle CharacterPortraitPositions = new Rectangle(xImageLocation, yImageLocation, 65, 65);
+				Rectangle itemImageRect = new Rectangle(xImageLocation, yImageLocation, 65, 65);
 				// The loot grid is four 65-pixel cells wide. Every fourth item after the first
 				// starts a new row. Item 5 (zero-based), for example, lands in row 1, column 1, at
 				// (65, 65).
-				if (xLocation%4==0 && xLocation!=0)
+				if (itemIndex%4==0 && itemIndex!=0)
 				{
 					yPanel +=65;
 					xPanel=0;
@@ -363,14 +363,14 @@ public class CombatVictory : System.Windows.Forms.Form
 				newPanel.Name = "Weapon";
 				newPanel.Location   = new System.Drawing.Point(xPanel, yPanel);
 				newPanel.Size = new Size(65, 65);
-				newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(CharacterPortraitPositions, GlobalBitmaps.g_pf);
+				newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(itemImageRect, GlobalBitmaps.g_pf);
 				newPanel.BorderStyle = BorderStyle.FixedSingle;
 				newPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDownOnItem);
 				newPanel.Tag = item;
 				panelMasterPanel.Controls.Add(newPanel);
 				
 				xPanel+=65;
-				xLocation++;
+				itemIndex++;
 			}
 			
 			foreach(Armor item in monsterPartyFought.m_Treasure_Armor)
@@ -378,8 +378,8 @@ public class CombatVictory : System.Windows.Forms.Form
 				TreasureArray.Add(item);
 				int xImageLocation = item.p_ArmorImagePosX;
 				int yImageLocation = item.p_ArmorImagePosY;
-				Rectangle CharacterPortraitPositions = new Rectangle(xImageLocation, yImageLocation, 65, 65);
-				if (xLocation%4==0 && xLocation!=0)
+				Rectangle itemImageRect = new Rectangle(xImageLocation, yImageLocation, 65, 65);
+				if (itemIndex%4==0 && itemIndex!=0)
 				{
 					yPanel +=65;
 					xPanel=0;
@@ -389,14 +389,14 @@ public class CombatVictory : System.Windows.Forms.Form
 				newPanel.Name = "Armor";
 				newPanel.Location   = new System.Drawing.Point(xPanel, yPanel);
 				newPanel.Size = new Size(65, 65);
-				newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(CharacterPortraitPositions, GlobalBitmaps.g_pf);
+				newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(itemImageRect, GlobalBitmaps.g_pf);
 				newPanel.BorderStyle = BorderStyle.FixedSingle;
 				newPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDownOnItem);
 				newPanel.Tag = item;
 				panelMasterPanel.Controls.Add(newPanel);
 				
 				xPanel+=65;
-				xLocation++;
+				itemIndex++;
 			}
 		}
 		
@@ -413,7 +413,7 @@ public class CombatVictory : System.Windows.Forms.Form
 				labelItemDescription.Text = "There are no more items worth taking from the battlefield.";
 			
 			panelMasterPanel.Controls.Clear();
-			int xLocation = 0;
+			int itemIndex = 0;
 			int xPanel = 0;
 			int yPanel = 0;
 			
@@ -425,8 +425,8 @@ public class CombatVictory : System.Windows.Forms.Form
 				{
 					int xImageLocation = ((Weapon)TreasureArray[i]).p_WeaponImagePosX;
 					int yImageLocation = ((Weapon)TreasureArray[i]).p_WeaponImagePosY;
-					Rectangle CharacterPortraitPositions = new Rectangle(xImageLocation, yImageLocation, 65, 65);
-					if (xLocation%4==0 && xLocation!=0)
+					Rectangle itemImageRect = new Rectangle(xImageLocation, yImageLocation, 65, 65);
+					if (itemIndex%4==0 && itemIndex!=0)
 					{
 						yPanel +=65;
 						xPanel=0;
@@ -436,21 +436,21 @@ public class CombatVictory : System.Windows.Forms.Form
 					newPanel.Location   = new System.Drawing.Point(xPanel, yPanel);
 					newPanel.Size = new Size(65, 65);
 					newPanel.Name = "Weapon";
-					newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(CharacterPortraitPositions, GlobalBitmaps.g_pf);
+					newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(itemImageRect, GlobalBitmaps.g_pf);
 					newPanel.BorderStyle = BorderStyle.FixedSingle;
 					newPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDownOnItem);
 					newPanel.Tag = (Weapon)TreasureArray[i];
 					panelMasterPanel.Controls.Add(newPanel);
 				
 					xPanel+=65;
-					xLocation++;
+					itemIndex++;
 				}
 				else if (TreasureArray[i].ToString().Equals("Armor"))
 				{
 					int xImageLocation = ((Armor)TreasureArray[i]).p_ArmorImagePosX;
 					int yImageLocation = ((Armor)TreasureArray[i]).p_ArmorImagePosY;
-					Rectangle CharacterPortraitPositions = new Rectangle(xImageLocation, yImageLocation, 65, 65);
-					if (xLocation%4==0 && xLocation!=0)
+					Rectangle itemImageRect = new Rectangle(xImageLocation, yImageLocation, 65, 65);
+					if (itemIndex%4==0 && itemIndex!=0)
 					{
 						yPanel +=65;
 						xPanel=0;
@@ -460,14 +460,14 @@ public class CombatVictory : System.Windows.Forms.Form
 					newPanel.Location   = new System.Drawing.Point(xPanel, yPanel);
 					newPanel.Size = new Size(65, 65);
 					newPanel.Name = "Armor";
-					newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(CharacterPortraitPositions, GlobalBitmaps.g_pf);
+					newPanel.BackgroundImage = ITEMS_WEAPONS_ARMOR.Clone(itemImageRect, GlobalBitmaps.g_pf);
 					newPanel.BorderStyle = BorderStyle.FixedSingle;
 					newPanel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDownOnItem);
 					newPanel.Tag = (Armor)TreasureArray[i];
 					panelMasterPanel.Controls.Add(newPanel);
 				
 					xPanel+=65;
-					xLocation++;
+					itemIndex++;
 				}
 			}
 		}
