@@ -104,14 +104,14 @@ namespace LandOfArcania
         
         private void InitCombatWindow(MonsterParty monsterPartyToFight)
         {
-            ArrayList list1 = new ArrayList();
+            ArrayList monsterNames = new ArrayList();
 
             // Collects distinct monster names in first-seen order, so a party of three identical
             // monsters gives one row.
             foreach(BaseCharacter c in monsterPartyToFight.MonstersInMonsterParty)
             {
                 bool exists = false;
-                foreach(string s in list1)
+                foreach(string s in monsterNames)
                 {
                     if (c.p_Name.Equals(s))
                         exists = true;
@@ -119,13 +119,13 @@ namespace LandOfArcania
                 }
                 if (exists == false)
                 {
-                    list1.Add(c.p_Name);
+                    monsterNames.Add(c.p_Name);
                 }
             }
 
             {
                 int pictureBoxYLocation = 5;
-                for(int jj = 0; jj <list1.Count; jj++)
+                for(int jj = 0; jj <monsterNames.Count; jj++)
                 {
                     PictureBox picBox = new PictureBox();
                     Label label = new Label();
@@ -137,15 +137,15 @@ namespace LandOfArcania
                     label.Location = new Point(55,pictureBoxYLocation);
                     // Text and sprite come from the monster looked up by name, not from the party
                     // member itself.
-                    BaseCharacter temp = Globals.ReturnMonsterFromString((string)list1[jj]);
-                    label.Text = "Name: " + temp.p_Name + "\nDescription: " + temp.p_Description;
+                    BaseCharacter monster = Globals.ReturnMonsterFromString((string)monsterNames[jj]);
+                    label.Text = "Name: " + monster.p_Name + "\nDescription: " + monster.p_Description;
 
                     // Cuts a 50x50 sprite at the monster's start point from the shared sheet; the
                     // rectangle must lie inside the sheet or Clone throws.
-                    Rectangle rect = new Rectangle(temp.m_AnimationStartPoint, new Size(50,50));
-                    Bitmap btemp = (Bitmap)Bitmap.FromFile("Bitmaps/m_Animation.bmp");
-                    Bitmap bitmap = btemp.Clone(rect, GlobalBitmaps.g_pf);
-                    btemp.Dispose();
+                    Rectangle rect = new Rectangle(monster.m_AnimationStartPoint, new Size(50,50));
+                    Bitmap sheet = (Bitmap)Bitmap.FromFile("Bitmaps/m_Animation.bmp");
+                    Bitmap bitmap = sheet.Clone(rect, GlobalBitmaps.g_pf);
+                    sheet.Dispose();
                     
                     // Pixel (1,1) is taken as the background colour, and every pixel of that
                     // colour becomes transparent.
