@@ -234,7 +234,7 @@ namespace LandOfArcania
 					
 			// replace the text
 			labelChapterText.Text =((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageText;
-			panelChapterPanel.BackgroundImage=(Image)((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageImage;
+			panelChapterPanel.BackgroundImage=((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageImage;
 		}
 
 		private void buttonNext_Click(object sender, System.EventArgs e)
@@ -246,7 +246,7 @@ namespace LandOfArcania
 			buttonNext.Enabled = false;
 			buttonNext.BackgroundImage = Image.FromFile(@"Bitmaps/m_NextButton_Disabled.bmp",true);	
 			labelChapterText.Text =((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageText;
-			panelChapterPanel.BackgroundImage=(Image)((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageImage;
+			panelChapterPanel.BackgroundImage=((ChapterPage)((ArrayList)Globals.g_Chapter[m_ChapterNumber])[m_PageNumber]).m_PageImage;
 			m_Timer.Start();
 		}
 

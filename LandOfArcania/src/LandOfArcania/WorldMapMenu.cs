@@ -161,8 +161,7 @@ namespace LandOfArcania
 		private void buttonQuitGame_Click(object sender, System.EventArgs e)
 		{
 			PopUp exitPopUp=new PopUp("Are you sure you want exit the game?", "Exit Game?", true);
-			DialogResult results=exitPopUp.ShowDialog();
-			if(results==DialogResult.Yes)
+			if(exitPopUp.ShowDialog()==DialogResult.Yes)
 			{
 				Globals.GAME_STATE=-1;
 				// Environment.Exit ends the whole process here and does not return to the caller.
@@ -201,8 +200,7 @@ namespace LandOfArcania
 					WorldMap.m_MonsterPartiesThatIsChasingYouArray.Clear();
 					try
 					{
-						bool success=globals.LoadIntoMemorySavedGame(dlgBox.FileName, ref Globals.g_CharacterParty);
-						if(!success)
+						if(!globals.LoadIntoMemorySavedGame(dlgBox.FileName, ref Globals.g_CharacterParty))
 						{
 							MessageBox.Show("Failed in Loading Save Game. Error Code: " + Environment.NewLine + "Invalid file.", "Error in Loading Saved Game", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							Environment.CurrentDirectory=current;
@@ -245,8 +243,7 @@ namespace LandOfArcania
 		private void buttonNewGame_Click(object sender, System.EventArgs e)
 		{
 			PopUp newGamePopUp=new PopUp("Are you sure you want to start a new game?", "New Game?", true);
-			DialogResult results=newGamePopUp.ShowDialog();
-			if(results==DialogResult.Yes)
+			if(newGamePopUp.ShowDialog()==DialogResult.Yes)
 			{
 				Globals.Clear();
 				Globals.PopulateGlobalContainers();
