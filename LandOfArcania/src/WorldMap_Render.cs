@@ -941,7 +941,7 @@ using LOA;
       // Facing values outside 1..4 draw no party sprite this frame.
       switch (m_DirectionFacing)  //change
       {
-        case (int)Globals.DIRECTION.NORTH:
+        case 1: //up
           // In town a walking sprite is used, and on the world map a horseback sprite is used. On
           // horseback, down reuses the up image 5, and in town left and right reuse the down image
           // 30.
@@ -954,7 +954,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[5]).m_SourceRect, 
               imagePoint); //horseback up
         break;
-        case (int)Globals.DIRECTION.SOUTH:
+        case 2: //down
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
@@ -964,7 +964,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[5]).m_SourceRect, 
               imagePoint); //horseback
         break;
-        case (int)Globals.DIRECTION.EAST:
+        case 3: //left end orientation
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
@@ -974,7 +974,7 @@ using LOA;
               ((TILE)m_GlobalTiles.m_AllTileArray[3]).m_SourceRect, 
               imagePoint); //horseback left
         break;
-        case (int)Globals.DIRECTION.WEST:
+        case 4: //right end orientation
           if (m_AreYouInTown)
             globalBitmaps.sWORLD_TILES.Draw(imageSprite, 
               ((TILE)m_GlobalTiles.m_AllTileArray[30]).m_SourceRect, 
