@@ -485,9 +485,9 @@ using Microsoft.DirectX.Direct3D;
 					lastdistancecalc = Math.Sqrt(Math.Pow((x1 - x2), 2) + Math.Pow((y1 - y2), 2));
 
 					chrDistance.m_Distance = lastdistancecalc;
-					// m_Counter is the index in m_AllCombatants, which is why ctr also advances
-					// for skipped monsters and dead characters.
-					chrDistance.m_Counter =  ctr;
+					// m_CombatantIndex is the index in m_AllCombatants, which is why ctr also
+					// advances for skipped monsters and dead characters.
+					chrDistance.m_CombatantIndex =  ctr;
 
 					List.Add(chrDistance);
 				}
@@ -498,7 +498,7 @@ using Microsoft.DirectX.Direct3D;
 
 			// List[0] requires at least one living player character. The sort order comes from
 			// CharacterDistance's own comparison.
-			ctr = (int)((CharacterDistance)(List[0])).m_Counter;
+			ctr = (int)((CharacterDistance)(List[0])).m_CombatantIndex;
 
 			ClosestPtFromCharacterToTarget.X = ((BaseCharacter)(m_AllCombatants[ctr])).p_FightingPosX;
 			ClosestPtFromCharacterToTarget.Y = ((BaseCharacter)(m_AllCombatants[ctr])).p_FightingPosY;

@@ -131,13 +131,13 @@ public partial class WorldMap : Form
     }
 
     /// <summary>
-    /// Sorts by m_Distance only. m_Counter takes no part in the comparison, so equal distances
-    /// count as equal whatever their counters.
+    /// Sorts by m_Distance only. m_CombatantIndex takes no part in the comparison, so equal
+    /// distances count as equal whatever their indexes.
     /// </summary>
     private class CharacterDistance : IComparable
     {
         public double m_Distance;
-        public double m_Counter;
+        public double m_CombatantIndex;
 
         int IComparable.CompareTo(Object obj)
         {
@@ -160,7 +160,7 @@ public partial class WorldMap : Form
         public CharacterDistance()
         {
             m_Distance = 0;
-            m_Counter = 0;
+            m_CombatantIndex = 0;
         }
     }
 

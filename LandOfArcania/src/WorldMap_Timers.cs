@@ -949,7 +949,7 @@ public partial class WorldMap : Form
             foreach (NPC_INFO n in currentTown.m_NPC_InTown)
                 m_NPCIDsToDraw.Add(n);
 
-            Globals.m_CurrentHotSpots[41, 34] = '\u0001';
+            Globals.m_CurrentHotSpots[41, 34] = GlobalTiles.HS_WALKABLE;
         }
     }
 }
